@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public enum DirectionBullet
+{
+	Up, Left30, Right30
+}
+
+/// <summary>
+/// Underlying values run 0 to 4, one below each name's number.
+/// </summary>
+public enum LevelBullet
+{
+    Level1, Level2, Level3, Level4, Level5
+}
+
+public enum ObstacleType
+{
+	Rocket, RoadObstacle
+}

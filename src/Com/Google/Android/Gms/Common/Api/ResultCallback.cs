@@ -1,0 +1,11 @@
+namespace Com.Google.Android.Gms.Common.Api
+{
+    /// <summary>
+    /// Callback for an API result. R must implement Result, so getStatus is always available.
+    /// </summary>
+    public interface ResultCallback<R>
+         where R : global::Com.Google.Android.Gms.Common.Api.Result
+    {
+        void onResult(R arg_Result_1);
+    }
+}

@@ -1,0 +1,152 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameHud : MonoBehaviour
+{
+    public Image PlayerHealth;
+    public Text TxtPlayerScore;
+    public Text TxtPlayerCoin;
+    public GameObject NeedleVelocity;
+    public GameObject ObjNotifi;//panel bao thiep window
+    /// <summary>
+    /// Static so the static needle setters can reach it without an instance; it is reassigned by
+    /// whichever GameHud ran Start last.
+    /// </summary>
+    private static Animator m_AnimatorNeedle;
+
+    void Start()
+    {
+        PlayerHealth.fillAmount = 1;
+
+        m_AnimatorNeedle = NeedleVelocity.GetComponent<Animator>();
+    }
+
+    void OnEnable()
+    {
+        ObjNotifi.SetActive(false);
+    }
+
+    void Update()
+    {
+        UpdateUI();
+    }
+
+    /// <summary>
+    /// Hàm thao tác needle tốc độ về trạng thái bình thường
+    /// </summary>
+    public static void SetNeedleNormalVelocity()
+    {
+        if (m_AnimatorNeedle != null)
+        {
+            // Skipping the crossfade while already in the target state keeps the switch animation
+            // from restarting on every call.
+            if (!m_AnimatorNeedle.GetCurrentAnimatorStateInfo(0).IsName("VelocityNormal"))
+            {
+                // A zero-length crossfade jumps straight into the switch state instead of
+                // blending.
+                m_AnimatorNeedle.CrossFade("VelocitySwitchNormal", 0f);
+            }
+        }
+    }
+
+
+    /// <summary>
+    /// Hàm thao tác needle tốc độ về trạng thái fast
+    /// </summary>
+    public static void SetNeedleFastVelocity()
+    {
+        if (m_AnimatorNeedle != null)
+        {
+            if (!m_AnimatorNeedle.GetCurrentAnimatorStateInfo(0).IsName("VelocityFast"))
+            {
+                m_AnimatorNeedle.CrossFade("VelocitySwitchFast", 0f);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Update ui sao,coin,máu
+    /// </summary>
+    public void UpdateUI()
+    {
+        long coin = BattleManager.Instance.playerInfo.coin;
+        int score = BattleManager.Instance.playerInfo.score;
+
+        if (TxtPlayerCoin)
+        {
+            TxtPlayerCoin.text = coin.ToString();
+        }
+
+        if (TxtPlayerScore)
+        {
+            TxtPlayerScore.text = score.ToString();
+        }
+    }
+
+    /// <summary>
+    /// hàm update UI khi player trừ máu
+    /// </summary>
+    public void UpdateHealthUI()
+    {
+        PlayerHealth.fillAmount = PlayerController.Instance.CurrentPercentHealth;
+    }
+
+    /// <summary>
+    /// Steps the bar toward the player's health over real time, so it still animates while
+    /// Time.timeScale is 0.
+    /// </summary>
+    IEnumerator ShowHealthToUI()
+    {
+        float Health_Ui = PlayerHealth.fillAmount;
+        float Health_Current = PlayerController.Instance.CurrentPercentHealth;
+        // Example: bar at 0.8 and health at 0.5 gives ratio 0.3, three steps of 0.03 each.
+        float ratio = Mathf.Abs(Health_Current - Health_Ui);
+        int PhanTu = Health_Ui < Health_Current ? 1 : -1;
+        // The step count and step size are both derived from ratio, so the loop alone does not
+        // land on the target; the assignment after the loop snaps it there.
+        for (int i = 0; i < ratio * 10; i++)
+        {
+            yield return StartCoroutine(WaitForRealSeconds(0.01f));
+            PlayerHealth.fillAmount += (ratio / 10) * PhanTu;
+        }
+        PlayerHealth.fillAmount = PlayerController.Instance.CurrentPercentHealth;
+    }
+
+    /// <summary>
+    /// Uses realtimeSinceStartup rather than WaitForSeconds so the wait is unaffected by a zero
+    /// timescale.
+    /// </summary>
+    IEnumerator WaitForRealSeconds(float time)
+    {
+        float start = Time.realtimeSinceStartup;
+        while (Time.realtimeSinceStartup < start + time)
+        {
+            yield return null;
+        }
+    }
+
+    void HideObjectNotifi()
+    {
+        ObjNotifi.SetActive(false);
+    }
+
+    /// <summary>
+    /// Bật animation distance khi player lái xe ở tốc độ trên 100km/h
+    /// </summary>
+    public void PlayAnimationDistance()
+    {
+        // Assumes the score text carries an Animator; without one GetComponent returns null and
+        // this throws.
+        TxtPlayerScore.gameObject.GetComponent<Animator>().enabled = true;
+    }
+
+    /// <summary>
+    /// Tắt animation distance khi player lái xe dưới 100km/h
+    /// </summary>
+    public void StopAnimationDistance()
+    {
+        TxtPlayerScore.gameObject.GetComponent<Animator>().enabled = false;
+    }
+}

@@ -1,0 +1,45 @@
+using UnityEngine;
+
+/// <summary>
+/// Power-up object that moves up the screen and kills the enemies it overlaps.
+/// </summary>
+public class PowerUpBoost : MonoBehaviour
+{
+    //properties
+    public Transform m_Transform;
+    private float m_Speed = 20; 
+    //end
+
+    //Type
+    public LayerMask layerRocket; //layer ten lua
+    public LayerMask layerRoadObstacle; // layer tru chuong ngai
+    public LayerMask LayerChopper; //layer tru trc thang
+
+    private void OnTriggerEnter2D (Collider2D collider) {
+
+        //check trigger enemy
+        bool isEnemy = collider.gameObject.layer == GameConfig.ENEMY_LAYER; //enemy xe tang
+
+        bool typeRocket1 = collider.gameObject.layer == (int) layerRocket;
+
+        bool typeRocket2 = collider.gameObject.layer == (int) layerRoadObstacle;
+
+        bool typeRocket3 = collider.gameObject.layer == (int)LayerChopper;
+
+        // Colliders on these layers die only if they carry an Enemy component; any other collider
+        // is ignored.
+        if (isEnemy || typeRocket1 || typeRocket2 || typeRocket3) {
+               
+            Enemy enemy = collider.gameObject.GetComponent<Enemy> (); //get script
+            if (enemy != null) {
+                enemy.Die ();
+            }            
+        }
+        //end trigger enemy
+    }
+
+    private void Update () {
+        // Moves in world space by scaled time, so it stops while Time.timeScale is 0.
+        m_Transform.position += new Vector3(0,Time.deltaTime * m_Speed, 0);
+    }
+}
