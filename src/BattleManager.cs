@@ -210,7 +210,7 @@ public class BattleManager : MonoBehaviour
     public void UpgradeUpdate()
     {
         playerInfo.upgradeWeaponsInfo[WeaponEnum.Main] = Singleton<DataManager>.Instance.GetUpgradeInfoValue("MainWeapon", playerInfo.levelWeapons[WeaponEnum.Main]);
-        playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] = Singleton<DataManager>.Instance.GetUpgradeInfoValue("SideWeapon", playerInfo.levelWeapons[WeaponEnum.Main]);
+        playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] = Singleton<DataManager>.Instance.GetUpgradeInfoValue("SideWeapon", playerInfo.levelWeapons[WeaponEnum.Side]);
         playerInfo.upgradeWeaponsInfo[WeaponEnum.Armor] = Singleton<DataManager>.Instance.GetUpgradeInfoValue("Armor", playerInfo.levelWeapons[WeaponEnum.Armor]);
 
         playerInfo.upgradeItemsInfo[ItemEnum.Boost] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Boost", playerInfo.levelItems[ItemEnum.Boost]);

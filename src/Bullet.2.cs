@@ -12,8 +12,3 @@ public enum LevelBullet
 {
     Level1, Level2, Level3, Level4, Level5
 }
-
-public enum ObstacleType
-{
-	Rocket, RoadObstacle
-}

@@ -13,4 +13,5 @@ public enum CarColorEnum {
     SpecialCar2,
     SpecialCar3,
     SpecialCar4,
+    None,
 }

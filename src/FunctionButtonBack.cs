@@ -1,27 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Each menu panel carries a NameState holding one of these values, and the back button dispatches
-/// on it.
-/// </summary>
-public enum State
-{
-    PanelAbout,
-    PanelSetting,
-    PanelMainMenu,
-    PanelRoadShop,
-    PanelShop,
-    PanelUpgrade,
-    PopupUpgrade,
-    PopupNotEnoughMoney,
-    PanelPaintShop,
-    GameOver,
-    GamePause,
-    GameHub,
-    PanelPickups,
-    PanelSaveMe,
-    PanelRateGame
-}
 public class FunctionButtonBack : MonoBehaviour
 {
     public static FunctionButtonBack Instance;

@@ -8,7 +8,7 @@ public class GPGSManager : Singleton<GPGSManager>
 {
     string m_BannerId = string.Empty;
     string m_InterstitialId = string.Empty;
-    string m_LeaderboardId = "YOUR_LEADERBOARD_ID";
+    string m_LeaderboardId = GPGS.leaderboard_high_score;
 
     BannerView m_BannerView;
     InterstitialAd m_Interstitial;

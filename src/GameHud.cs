@@ -72,7 +72,7 @@ public class GameHud : MonoBehaviour
     public void UpdateUI()
     {
         long coin = BattleManager.Instance.playerInfo.coin;
-        int score = BattleManager.Instance.playerInfo.score;
+        int score = (int)BattleManager.Instance.playerInfo.score;
 
         if (TxtPlayerCoin)
         {

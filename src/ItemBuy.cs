@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using UnityEngine.Purchasing;
 using UnityEngine.Advertisements;
 using UnityEngine.Events;
-using UnityEngine.Networking;
 using UnityEngine.EventSystems;
 using Facebook.Unity;
 

@@ -248,7 +248,7 @@ public class LeaderBoard : MonoBehaviour
         {
             minUserScore = 1;
         }
-        m_LB_UserCenter.range = new Range(minUserScore, m_kMaxRankUser);
+        m_LB_UserCenter.range = new UnityEngine.SocialPlatforms.Range(minUserScore, m_kMaxRankUser);
         Debug.Log("minUserScore= " + minUserScore);
 
         m_LB_UserCenter.LoadScores((bool userCenter) =>

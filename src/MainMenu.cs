@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EnvelopAPI.Singleton;
-using EnvelopAPI;
 using UnityEngine.Advertisements;
 using CodeStage.AntiCheat.Detectors;
 using IAPGame;

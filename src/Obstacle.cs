@@ -4,6 +4,7 @@ public enum ObstacleType
 {
     RoadObstacle,
     Bomb,
+    Rocket,
 }
 
 /// <summary>

@@ -261,7 +261,7 @@ public class PlayerController : MonoBehaviour
         DisplayUpgradeGraphic();
 
         // Refesh Car Player Color.
-        if(BattleManager.Instance.CurrentCarColor != CarColorEnum.none)
+        if(BattleManager.Instance.CurrentCarColor != CarColorEnum.None)
 		{
             carBody.sprite = BattleManager.Instance.resources.GetCarUIByType(BattleManager.Instance.CurrentCarColor);
         }
@@ -440,7 +440,7 @@ public class PlayerController : MonoBehaviour
     }
     private void ProcessReceivePickUp(PickUpType type)
     {
-        SoundManager.Instance.PlayOnShoot(SoundType.Pickup);
+        SoundManager.Instance.PlayOnShoot(SoundType.PickUp);
 
         GameObject obj = PoolManager.Instance.GetFreeObject("TextScore", transform.position + new Vector3(0f, 1.5f, 0f));
 
@@ -503,7 +503,7 @@ public class PlayerController : MonoBehaviour
                 break;
             case PickUpType.RepairHealth:
 
-                SoundManager.Instance.PlayOnShoot(SoundType.Upgrade);
+                SoundManager.Instance.PlayOnShoot(SoundType.HpRepair);
 
                 // Repair adds m_Hp_Plus but never goes above the maximum health.
                 m_CurrentHealth += m_Hp_Plus;

@@ -1,4 +1,3 @@
-using EnvelopAPI.Singleton;
 using UnityEngine;
 using UnityEngine.UI;
 public class RoadShop : MonoBehaviour

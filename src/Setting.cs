@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EnvelopAPI.Singleton;
 public class Setting : MonoBehaviour {
 
     public Slider SliderSound;

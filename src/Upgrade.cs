@@ -103,7 +103,7 @@ public class Upgrade : MonoBehaviour
 
     /// <summary>
     /// UpdateUI runs before the popups are hidden. Its popup step returns early while m_UpgradeType
-    /// is Null.
+    /// is None.
     /// </summary>
     void Init()
     {
@@ -170,7 +170,7 @@ public class Upgrade : MonoBehaviour
     /// </summary>
     void UpdatePopUpUpgradeUI()
     {
-        if (m_UpgradeType == WeaponEnum.Null)
+        if (m_UpgradeType == WeaponEnum.None)
         {
             return;
         }
@@ -461,7 +461,7 @@ public class Upgrade : MonoBehaviour
             TxtCurrentCoin.text = BattleManager.Instance.playerInfo.coin.ToString();
         }
 
-        if(BattleManager.Instance.CurrentCarColor != CarColorEnum.Null)
+        if(BattleManager.Instance.CurrentCarColor != CarColorEnum.None)
         {
             InfoCar.sprite = BattleManager.Instance.resources.GetCarUIByType(BattleManager.Instance.CurrentCarColor);
         }

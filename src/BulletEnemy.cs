@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// Chopper bullet. Gun gives it the gun's rotation and a speed, and it flies along that rotation.
+/// </summary>
+public class BulletEnemy : MonoBehaviour
+{
+    public float Speed;
+
+    void Update()
+    {
+        transform.Translate(Vector3.forward * Speed * Time.deltaTime);
+    }
+}
