@@ -9,6 +9,6 @@ public class BulletEnemy : MonoBehaviour
 
     void Update()
     {
-        transform.Translate(Vector3.forward * Speed * Time.deltaTime);
+        transform.Translate(Vector3.up * Speed * Time.deltaTime);
     }
 }

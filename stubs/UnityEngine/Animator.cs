@@ -13,8 +13,8 @@ namespace UnityEngine
         public float length;
         public bool loop;
         public string next;
-        public bool hasStartScale, hasEndScale;
-        public Vector3 startScale, endScale;
+        public bool hasStartScale, hasEndScale, hasEndPosition;
+        public Vector3 startScale, endScale, endPosition;
         public List<KeyValuePair<float, string>> events = new List<KeyValuePair<float, string>>();
 
         public AnimationClip(string name, float length) { this.name = name; this.length = length; }
@@ -31,6 +31,14 @@ namespace UnityEngine
             hasEndScale = to.HasValue;
             startScale = from ?? Vector3.one;
             endScale = to ?? Vector3.one;
+            return this;
+        }
+
+        /// <summary>Moves the object's local position to the given one over the clip.</summary>
+        public AnimationClip MoveTo(Vector3 position)
+        {
+            hasEndPosition = true;
+            endPosition = position;
             return this;
         }
 
@@ -62,6 +70,7 @@ namespace UnityEngine
         [NonSerialized] string m_State;
         [NonSerialized] float m_Time;
         [NonSerialized] float m_Fired;
+        [NonSerialized] Vector3 m_StartPosition;
 
         public Animator Clip(AnimationClip clip)
         {
@@ -105,6 +114,7 @@ namespace UnityEngine
             m_State = stateName;
             m_Time = 0;
             m_Fired = -1;
+            m_StartPosition = transform.localPosition;
             AnimationClip clip = Current();
             if (clip != null && clip.hasStartScale)
             {
@@ -136,6 +146,10 @@ namespace UnityEngine
                 return;
             }
             m_Time += unscaledTime ? Time.unscaledDeltaTime : Time.deltaTime;
+            if (clip.hasEndPosition)
+            {
+                transform.localPosition = Vector3.Lerp(m_StartPosition, clip.endPosition, m_Time / clip.length);
+            }
             string state = m_State;
             foreach (KeyValuePair<float, string> e in clip.events.ToArray())
             {

@@ -8,6 +8,8 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
+        /// <summary>How strongly gravity pulls the body down; zero keeps its velocity as set.</summary>
+        public float gravityScale;
     }
 
     public class Collider2D : Behaviour
@@ -112,8 +114,9 @@ namespace UnityEngine
         {
             foreach (Rigidbody2D body in Engine.Bodies.ToArray())
             {
-                if (body.gameObject.activeInHierarchy && body.velocity != Vector2.zero)
+                if (body.gameObject.activeInHierarchy)
                 {
+                    body.velocity += Vector2.down * 9.81f * body.gravityScale * dt;
                     body.transform.position += (Vector3)(body.velocity * dt);
                 }
             }
