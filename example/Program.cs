@@ -58,6 +58,7 @@ public static class Program
                     Console.Write(Engine.Describe());
                     break;
                 case "quit":
+                    Engine.Quit();
                     return;
                 default:
                     Console.WriteLine("unknown command: " + words[0]);
@@ -66,6 +67,7 @@ public static class Program
             // Each command takes effect in the next frame, as input does.
             Engine.Run(Engine.FrameTime);
         }
+        Engine.Quit();
     }
 
     static float Number(string[] words, int index)

@@ -699,7 +699,7 @@ public class PlayerController : MonoBehaviour
         Vector2 currentPosition = m_Camera.ScreenToWorldPoint(Input.mousePosition);
         currentPosition.y = m_Transform.position.y;
         m_Distance = Vector2.Distance(m_Transform.position, currentPosition);
-        m_Distance = (m_Transform.position.x > currentPosition.x) ? m_Distance : -m_Distance;
+        m_Distance = (m_Transform.position.x > currentPosition.x) ? -m_Distance : m_Distance;
     }
 
     private void ProcessScoreFactorPickUp()

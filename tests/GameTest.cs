@@ -28,8 +28,14 @@ public abstract class GameTest : IDisposable
         Launch();
     }
 
-    /// <summary>Starts the game again on the same saves, as a restart of the app.</summary>
-    protected void Launch()
+    /// <summary>Quits and starts the game again on the same saves.</summary>
+    protected void Restart()
+    {
+        Engine.Quit();
+        Launch();
+    }
+
+    void Launch()
     {
         Engine.Reset(SavesPath);
         Engine.LoadScene(GameStart.FirstScene);

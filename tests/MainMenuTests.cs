@@ -1,0 +1,311 @@
+using System.Linq;
+using CodeStage.AntiCheat.ObscuredTypes;
+using Facebook.Unity;
+using GooglePlayGames;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The main menu's jobs, each driven from its button as a player reaches it.
+/// </summary>
+public class MainMenuTests : GameTest
+{
+    static void Press(Button button)
+    {
+        button.onClick.Invoke();
+        Engine.Run(Engine.FrameTime);
+    }
+
+    static Button[] ShopButtons(string content)
+    {
+        return Engine.Find(content).transform.Cast<Transform>().Select(t => t.GetComponent<Button>()).ToArray();
+    }
+
+    [Fact]
+    public void LaunchLoadsTablesPlaysMusicSignsInAndShowsTheTutorialOnce()
+    {
+        Assert.Equal(10, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damge);
+        Assert.Equal(100, Player.upgradeWeaponsInfo[WeaponEnum.Armor].Damge);
+        Assert.Contains("MainMenu", AudioSource.Played);
+        Assert.True(Social.localUser.authenticated);
+        Assert.True(Shown("UIMainMenu/Tutorial"));
+
+        Restart();
+        Assert.False(Shown("UIMainMenu/Tutorial"));
+    }
+
+    [Fact]
+    public void TutorialSkipHidesItAfterItsClip()
+    {
+        Click("UIMainMenu/Tutorial/BtnSkip");
+        Assert.True(Shown("UIMainMenu/Tutorial"));
+        Wait(0.5f);
+        Assert.False(Shown("UIMainMenu/Tutorial"));
+    }
+
+    [Fact]
+    public void SettingsSliderAndToggleChangeAndKeepTheVolumes()
+    {
+        Click(Menu + "BtnSetting");
+        Engine.Find("UIMainMenu/PanelSetting/SliderMusic").GetComponent<Slider>().value = 0.4f;
+        Click("UIMainMenu/PanelSetting/ToggleSound");
+        Assert.Equal(0f, BattleManager.Instance.GetValueSound());
+        Assert.True(Shown("UIMainMenu/PanelSetting/ToggleSound/SoundBg"));
+        Assert.False(Shown("UIMainMenu/PanelSetting/ToggleSound/SoundCheck"));
+
+        Click("UIMainMenu/PanelSetting/BtnClose");
+        Wait(0.5f);
+        Assert.False(Shown("UIMainMenu/PanelSetting"));
+
+        Restart();
+        Assert.Equal(0.4f, BattleManager.Instance.GetValueMusic());
+        Assert.Equal(0f, BattleManager.Instance.GetValueSound());
+    }
+
+    [Fact]
+    public void BuyingAMainWeaponLevelRaisesThePipsLowersTheCoinsAndIsSaved()
+    {
+        SetCoins(1000);
+        Click(Menu + "BtnUpgrade");
+        Click("UIMainMenu/Upgrade/BtnMainWeapon");
+        Assert.Equal("300", TextOf("UIMainMenu/Upgrade/PopupUpgrade/Content/TxtPrice"));
+
+        Click("UIMainMenu/Upgrade/PopupUpgrade/Content/BtnBuy");
+        Assert.Equal("LevelOn", Engine.Find("UIMainMenu/Upgrade/MainWeaponLevel/MainWeaponLevel1").GetComponent<Image>().sprite.name);
+        Assert.Equal("700", TextOf("UIMainMenu/Upgrade/TxtCoin"));
+        Assert.Equal("600", TextOf("UIMainMenu/Upgrade/PopupUpgrade/Content/TxtPrice"));
+
+        Restart();
+        Assert.Equal(2, Player.levelWeapons[WeaponEnum.Main]);
+        Assert.Equal(700, (int)Player.coin);
+        Assert.Equal(14, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damge);
+    }
+
+    [Fact]
+    public void BuyingWithoutEnoughCoinsShowsTheNotEnoughPopupAndChangesNothing()
+    {
+        SetCoins(400);
+        Click(Menu + "BtnUpgrade");
+        Click("UIMainMenu/Upgrade/BtnSideWeapon");
+        Click("UIMainMenu/Upgrade/PopupUpgrade/Content/BtnBuy");
+
+        Assert.True(Shown("UIMainMenu/AniNotEnough"));
+        Assert.Equal(0, Player.levelWeapons[WeaponEnum.Side]);
+        Assert.Equal(400, (int)Player.coin);
+    }
+
+    [Fact]
+    public void PickupUpgradeBuysTheChosenItemsNextLevel()
+    {
+        SetCoins(1000);
+        Click(Menu + "BtnPickups");
+        Click("UIMainMenu/PanelPickups/BtnMagnet");
+        Assert.Equal("200", TextOf("UIMainMenu/PanelPickups/BtnUpgrade/TxtPrice"));
+
+        Click("UIMainMenu/PanelPickups/BtnUpgrade");
+        Assert.Equal(2, Player.levelItems[ItemEnum.Magnet]);
+        Assert.Equal(800, (int)Player.coin);
+        Assert.Equal("LevelOn", Engine.Find("UIMainMenu/PanelPickups/Levels/Levels1").GetComponent<Image>().sprite.name);
+        Assert.Equal(4.5f, PlayerPrefs.GetFloat("MagnetDuration"));
+        Assert.Equal("400", TextOf("UIMainMenu/PanelPickups/BtnUpgrade/TxtPrice"));
+    }
+
+    [Fact]
+    public void PaintShopSpawnsCarButtonsAndBuysTheChosenColour()
+    {
+        SetCoins(1500);
+        Click(Menu + "BtnUpgrade");
+        Click("UIMainMenu/Upgrade/BtnPaintShop");
+        Wait(0.1f);
+        Button[] cars = ShopButtons("UIMainMenu/PanelPaintShop/Content/ContentCar");
+        Assert.Equal(10, cars.Length);
+
+        Press(cars[1]);
+        Assert.Equal("UICarRed", Engine.Find("UIMainMenu/PanelPaintShop/Content/InfoCar").GetComponent<Image>().sprite.name);
+        Assert.Equal("1000", TextOf("UIMainMenu/PanelPaintShop/Content/InfoCoin/TxtPrice"));
+        Click("UIMainMenu/PanelPaintShop/Content/InfoCoin/BtnBuy");
+
+        Assert.Equal(500, (int)Player.coin);
+        Assert.Equal(CarColorEnum.Red, BattleManager.Instance.CurrentCarColor);
+        Assert.Equal((int)CarColorEnum.Red, PlayerPrefs.GetInt("CurrentCar"));
+        Wait(0.5f);
+        Assert.False(Shown("UIMainMenu/PanelPaintShop"));
+    }
+
+    [Fact]
+    public void RoadShopSpawnsRoadButtonsAndSelectsAndBuysARoad()
+    {
+        Click(Menu + "BtnRoadShop");
+        Wait(0.1f);
+        Button[] roads = ShopButtons("UIMainMenu/PanelRoadShop/Content/ContentRoad");
+        Assert.Equal(7, roads.Length);
+        Assert.True(Shown("UIMainMenu/PanelRoadShop/Content/BtnEquip"));
+
+        Press(roads[(int)RoadEnum.Snow]);
+        Assert.Equal("UIRoadSnow", Engine.Find("UIMainMenu/PanelRoadShop/Content/InfoRoad").GetComponent<Image>().sprite.name);
+        Click("UIMainMenu/PanelRoadShop/Content/BtnEquip");
+
+        Assert.True(Player.isBuyRoads[RoadEnum.Snow]);
+        Assert.Equal(RoadEnum.Snow, BattleManager.Instance.CurrentRoadColor);
+        Assert.Equal(1, PlayerPrefs.GetInt("RoadSnow"));
+        Assert.Equal((int)RoadEnum.Snow, PlayerPrefs.GetInt("CurrentRoad"));
+    }
+
+    [Fact]
+    public void CoinShopGoesThroughTheStoreWhichPaysOnlyWhenTheTestApproves()
+    {
+        Click(Menu + "BtnShop");
+        Click("UIMainMenu/PanelShop/Content/BtnPack01");
+        Assert.Equal(0, (int)Player.coin);
+        Assert.Contains("Click/IAPShop/Pack1/7000", Engine.Find("UIMainMenu/GoogleAnalytics").GetComponent<GoogleAnalyticsV4>().Events);
+
+        UnityPurchasing.ApproveNextPurchase();
+        Click("UIMainMenu/PanelShop/Content/BtnPack02");
+        Assert.Equal(GameConfig.IAP_PACK2, (int)Player.coin);
+        Assert.Equal("18000", TextOf("UIMainMenu/PanelShop/Content/TxtCoin"));
+
+        Click("UIMainMenu/PanelShop/Content/BtnPack03");
+        Restart();
+        Assert.Equal(GameConfig.IAP_PACK2, (int)Player.coin);
+    }
+
+    [Fact]
+    public void RewardedVideoPaysAHundredCoinsAndSaysSo()
+    {
+        Click(Menu + "BtnVideo");
+        Assert.Equal(100, (int)Player.coin);
+        Assert.True(Shown("UIMainMenu/PanelNotifyInfo"));
+        Assert.Equal("Congratulation!", TextOf("UIMainMenu/PanelNotifyInfo/Content/TxtTitle"));
+        Restart();
+        Assert.Equal(100, (int)Player.coin);
+    }
+
+    [Fact]
+    public void LeaderboardAsksForLoginThenListsTheScoresWithMedals()
+    {
+        PlayGamesPlatform.Instance.SubmitScore("a", "Ann", 900, GPGS.leaderboard_high_score);
+        PlayGamesPlatform.Instance.SubmitScore("b", "Bob", 700, GPGS.leaderboard_high_score);
+        Social.ReportScore(800, GPGS.leaderboard_high_score, ok => { });
+
+        Click(Menu + "BtnLeaderboard");
+        Assert.True(Shown("UIMainMenu/Panel_Login"));
+        Click("UIMainMenu/Panel_Login/BtnLogin");
+        Assert.False(Shown("UIMainMenu/Panel_Login"));
+        Click(Menu + "BtnLeaderboard");
+        Wait(0.5f);
+
+        Assert.True(Shown("UIMainMenu/LeaderBoard/Panel_LeaderBoard"));
+        Assert.False(Shown("UIMainMenu/LeaderBoard/TxtLoading"));
+        Transform top = Engine.Find("UIMainMenu/LeaderBoard/Panel_LeaderBoard/ContentTopUser").transform;
+        Assert.Equal(4, top.childCount);
+        Assert.Equal("Ann", top.GetChild(1).GetComponent<ItemLeaderBoard>().txtName.text);
+        Assert.Equal("MedalGold", top.GetChild(1).GetComponent<ItemLeaderBoard>().imgIconMedal.sprite.name);
+        Assert.Equal("MedalCopper", top.GetChild(3).GetComponent<ItemLeaderBoard>().imgIconMedal.sprite.name);
+        ItemLeaderBoard me = top.GetChild(2).GetComponent<ItemLeaderBoard>();
+        Assert.Equal("800", me.txtScore.text);
+        Assert.Equal("2", me.txtRankIndex.text);
+        Assert.Equal(4, Engine.Find("UIMainMenu/LeaderBoard/Panel_LeaderBoard/Content").transform.childCount);
+    }
+
+    [Fact]
+    public void FacebookLogsInWithPublishPermissionAndShares()
+    {
+        Click(Menu + "BtnShareFB");
+        Assert.True(FB.IsLoggedIn);
+        Assert.Contains("publish_actions", AccessToken.CurrentAccessToken.Permissions);
+        Assert.Empty(FB.Shared);
+
+        Click(Menu + "BtnShareFB");
+        Assert.Contains("https://developers.facebook.com/", FB.Shared);
+        Assert.Contains("ShareLink success!", Engine.Logs);
+    }
+
+    [Fact]
+    public void AboutRateAndMoreGamesOpenTheirPanelAndUrls()
+    {
+        Click(Menu + "BtnAbout");
+        Assert.True(Shown("UIMainMenu/PanelAbout"));
+        Click(Menu + "BtnRate");
+        Click(Menu + "BtnMoreGame");
+        Assert.Equal(new[] { "market://details?id=com.pelvotec.dev.riotroadfightfull", "https://play.google.com/store/apps/dev?id=1234567890123456789" },
+            Engine.OpenedUrls);
+
+        Click("UIMainMenu/PanelAbout/BtnClose");
+        Wait(0.5f);
+        Assert.False(Shown("UIMainMenu/PanelAbout"));
+        Assert.False(Shown("UIMainMenu/Intro"));
+    }
+
+    [Fact]
+    public void CrossPromotionOpensTheDownloadAndCloses()
+    {
+        Click("UIMainMenu/CrossPromotion/BtnDownload");
+        Assert.Equal("market://details?id=com.pelvotec.riotwar", Engine.OpenedUrls.Single());
+        Assert.Contains("Panel/DownloadRiotWar/PanelDownloadRiotWar/1", Engine.Find("UIMainMenu/GoogleAnalytics").GetComponent<GoogleAnalyticsV4>().Events);
+
+        Click("UIMainMenu/CrossPromotion/BtnClose");
+        Assert.False(Shown("UIMainMenu/CrossPromotion/BtnDownload"));
+    }
+
+    [Fact]
+    public void EscapeClosesTheOpenPanel()
+    {
+        Click("UIMainMenu/Tutorial/BtnSkip");
+        Click(Menu + "BtnShop");
+        Escape();
+        Assert.False(Shown("UIMainMenu/PanelShop"));
+
+        Click(Menu + "BtnUpgrade");
+        Click("UIMainMenu/Upgrade/BtnArmor");
+        Escape();
+        Assert.False(Shown("UIMainMenu/Upgrade/PopupUpgrade"));
+        Assert.True(Shown("UIMainMenu/Upgrade"));
+        Escape();
+        Assert.False(Shown("UIMainMenu/Upgrade"));
+    }
+
+    [Fact]
+    public void CheatDetectionShowsTheNoticeAndQuits()
+    {
+        object coin = Player.coin;
+        System.Reflection.FieldInfo hidden = typeof(ObscuredInt).GetField("m_Hidden", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+        hidden.SetValue(coin, (int)hidden.GetValue(coin) ^ 0x55);
+        Player.coin = (ObscuredInt)coin;
+
+        Click(Menu + "BtnUpgrade");
+        Assert.True(Shown("UIMainMenu/PanelNotifyInfo"));
+        Assert.Equal("Cheater Detected", TextOf("UIMainMenu/PanelNotifyInfo/Content/TxtTitle"));
+        Assert.False(Engine.QuitRequested);
+        Wait(3.1f);
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void IntroCarSwitchesItsClipAndSprite()
+    {
+        Animator intro = Engine.Find("UIMainMenu/Intro").GetComponent<Animator>();
+        Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroGreenCar"));
+        AudioSource.Played.Clear();
+        // Start and OnEnable each schedule the switch, so two run every 4 s: Red then Green,
+        // then Orange then Blue.
+        Wait(8.1f);
+        Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroBlueCar"));
+        Assert.Equal(4, AudioSource.Played.Count(n => n == "IntroGame"));
+        Assert.Contains(Engine.Find("UIMainMenu/Intro").GetComponent<SpriteRenderer>().sprite.name, MainMenuScene.CarSprites);
+    }
+
+    [Fact]
+    public void PlayLoadsTheGameSceneThroughTheLoadingScreen()
+    {
+        Assert.True(Engine.Click(Menu + "BtnPlay"));
+        Assert.True(Shown("UIMainMenu/PanelFill"));
+        Assert.True(Shown("Loading/AnimLoading"));
+        Wait(0.2f);
+        Assert.Null(Engine.Find("UIMainMenu"));
+        Assert.True(Shown("InGameManager/Tutorial"));
+        Assert.False(Shown("Loading/AnimLoading"));
+        Assert.Equal(100, Player.upgradeWeaponsInfo[WeaponEnum.Armor].Damge);
+    }
+}
