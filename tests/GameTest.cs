@@ -45,6 +45,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         File.Delete(SavesPath);
+        Assert.Empty(Engine.Errors);
     }
 
     protected static PlayerInfo Player { get { return BattleManager.Instance.playerInfo; } }

@@ -220,6 +220,9 @@ public class MainMenuTests : GameTest
         Click(Menu + "BtnShareFB");
         Assert.Contains("https://developers.facebook.com/", FB.Shared);
         Assert.Contains("ShareLink success!", Engine.Logs);
+        // The success notice goes to the in-game notify panel, which the menu does not have.
+        Assert.Contains("FacebookManager.ShareCallback", Engine.Errors.Single());
+        Engine.Errors.Clear();
     }
 
     [Fact]

@@ -123,7 +123,7 @@ public static class GameScene
 
     static GameOver GameOverPanel(GameObject ui)
     {
-        GameObject go = Obj("PanelGameOver", ui);
+        GameObject go = Obj("PanelGameOver", ui, false);
         SetState(go, State.GameOver);
         GameOver gameOver = go.AddComponent<GameOver>();
         Txt(go, "TxtTitle", "Game Over");
