@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity): plain 2D physics. Bodies move by their velocity each
-// step; newly overlapping boxes get trigger or collision messages. No forces, no response.
+// step, and fall where their gravity scale asks; newly overlapping boxes get trigger or collision
+// messages. No other forces, no response.
 using System;
 using System.Collections.Generic;
 

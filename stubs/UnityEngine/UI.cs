@@ -86,27 +86,8 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Scrollbar : Behaviour
-    {
-        public class ScrollEvent : UnityEvent<float> { }
-
-        [SerializeField] float m_Value;
-        public ScrollEvent onValueChanged = new ScrollEvent();
-
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                value = Mathf.Clamp01(value);
-                if (m_Value != value)
-                {
-                    m_Value = value;
-                    onValueChanged.Invoke(value);
-                }
-            }
-        }
-    }
+    /// <summary>Holds a value and reports changes the same way a slider does.</summary>
+    public class Scrollbar : Slider { }
 
     public class Toggle : Behaviour
     {
