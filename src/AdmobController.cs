@@ -6,6 +6,7 @@ namespace Plugin
     /// <summary>
     /// The banner ad shown on the menus and hidden during a run.
     /// </summary>
+    [Prefab("AdmobController", true)]
     public class AdmobController : Singleton<AdmobController>
     {
         public static AdmobController instance

@@ -21,8 +21,10 @@ namespace Plugin
     }
 
     /// <summary>
-    /// Sign-in, road achievements and the leaderboard panel.
+    /// Sign-in, road achievements and the leaderboard panel. Kept across scene loads, so the
+    /// sign-in lasts the session.
     /// </summary>
+    [Prefab("GameServiceController", true)]
     public class GameServiceController : Singleton<GameServiceController>
     {
         public static GameServiceController instance
