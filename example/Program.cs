@@ -16,7 +16,7 @@ public static class Program
         GameStart.Register();
         Engine.LoadScene(GameStart.FirstScene);
         Engine.Run(0.1f);
-        Console.WriteLine("Commands: click <path>, down <x> <y>, up, key Escape, pause, resume, wait <seconds>, look, quit");
+        Console.WriteLine("Commands: click <path>, drag <slider path> <value>, down <x> <y>, up, key Escape, pause, resume, wait <seconds>, look, quit");
 
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
@@ -32,6 +32,12 @@ public static class Program
                     if (words.Length < 2 || !Engine.Click(words[1]))
                     {
                         Console.WriteLine("nothing to click there");
+                    }
+                    break;
+                case "drag":
+                    if (words.Length < 3 || !Engine.Drag(words[1], Number(words, 2)))
+                    {
+                        Console.WriteLine("no slider to drag there");
                     }
                     break;
                 case "down":

@@ -156,8 +156,11 @@ public class FacebookManager : MonoBehaviour
         // to true, so later results stay silent until other code clears it.
         if (!IsNeedCancelMessage)
         {
-            InGameManager.Instance.PanelNotifyInfo.SetInfo(message, 0, description, true, false);
-            InGameManager.Instance.PanelNotifyInfo.ShowNotifyInfo();
+            // The notice panel of the scene the player is in: the game's, or else the menu's.
+            NotifyInfo notifyInfo = InGameManager.Instance != null ? InGameManager.Instance.PanelNotifyInfo
+                : MainMenu.Instance.PanelNotifyInfo.transform.GetChild(0).GetComponent<NotifyInfo>();
+            notifyInfo.SetInfo(message, 0, description, true, false);
+            notifyInfo.ShowNotifyInfo();
         }
         IsNeedCancelMessage = true;
     }

@@ -50,6 +50,9 @@ public class PickupUpgrade : MonoBehaviour
     void OnEnable()
     {
         FunctionButtonBack.Instance.CheckState();
+        // Other panels refill the shared rows with current levels and change the coins, so both
+        // are read again each time the panel opens.
+        Update_List_Item_Next();
     }
 
     void Start()

@@ -222,6 +222,8 @@ public class PlayerController : MonoBehaviour
 
     public void Init()
     {
+        // A restart begins like a first run, at distance 0 with no step taken.
+        Reset();
         InitBulletLevel();
         InitPoolBullet();
         InitLimitMove();

@@ -91,21 +91,31 @@ public class RoadShop : MonoBehaviour
     }   
    
     /// <summary>
-    /// Only previews the road; SetTextPrice is not called, so the price and Equip views keep
-    /// showing the previous road.
+    /// Previews the road and shows its price, or Equip when it is owned or unlocked.
     /// </summary>
     private void btnSelectRoad(RoadEnum type)
     {
         PlaySoundClick();
         InfoRoad.sprite = BattleManager.Instance.resources.GetUIRoadByType(type);
         m_CurrentColor = type;
+        SetTextPrice(type);
     }
     public void BuyRoad()
     {
-        // Marks m_CurrentColor as owned and saves it as 1, then makes it the current road and
-        // saves it as an int under "CurrentRoad".
+        // The cost is read back from the displayed price, as ColorShop.BuyCar does.
+        int coinNeed = int.Parse(TxtInfoPrice.text);
+        if (BattleManager.Instance.playerInfo.coin < coinNeed)
+        {
+            PopUpNotEnoughMoney.SetActive(true);
+            FunctionButtonBack.Instance.CheckState();
+            return;
+        }
+        // Marks m_CurrentColor as owned and saves it as 1, takes and saves the coins, then makes
+        // it the current road and saves it as an int under "CurrentRoad".
         BattleManager.Instance.playerInfo.isBuyRoads[m_CurrentColor] = true;
         Profile.Instance.Save(Profile.Instance.roadNames[m_CurrentColor] , 1);
+        BattleManager.Instance.playerInfo.coin -= coinNeed;
+        Profile.Instance.SaveCoin(BattleManager.Instance.playerInfo.coin);
         BattleManager.Instance.CurrentRoadColor = m_CurrentColor;
         Profile.Instance.Save("CurrentRoad" , (int)BattleManager.Instance.CurrentRoadColor);
         ClosePanel();

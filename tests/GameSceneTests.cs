@@ -1,4 +1,6 @@
 using System.Linq;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using Xunit;
 
@@ -42,10 +44,14 @@ public class GameSceneTests : GameTest
     }
 
     [Fact]
-    public void RunStartsAfterTheTutorialAndScoresDistance()
+    public void PlayLoadsTheGameSceneAndTheRunStartsAfterTheTutorial()
     {
-        Click(Menu + "BtnPlay");
+        Assert.True(Engine.Click(Menu + "BtnPlay"));
+        Assert.True(Shown("UIMainMenu/PanelFill"));
+        Assert.True(Shown("Loading/AnimLoading"));
         Wait(1f);
+        Assert.Null(Engine.Find("UIMainMenu"));
+        Assert.False(Shown("Loading/AnimLoading"));
         Assert.True(Shown("InGameManager/Tutorial"));
         Assert.Equal(0f, Player.score);
 
@@ -95,25 +101,29 @@ public class GameSceneTests : GameTest
     [Fact]
     public void BulletsDamageEnemiesByWeaponLevel()
     {
+        Profile.Instance.Save("SideWeapon", 2);
+        Restart();
         StartRun();
         Engine.PointerUp();
         Wait(0.1f);
+        DataManager data = DataManager.Instance;
+        float health = data.GetEnemyInfoValue("WeakCar", 1).Health;
+        int main = data.GetUpgradeInfoValue("MainWeapon", 1).Damge;
+        int side = data.GetUpgradeInfoValue("SideWeapon", 2).Damge;
         Enemy enemy = SpawnEnemy("WeakCar", new Vector3(0, 2, 0));
         HealthBar bar = enemy.GetComponentInChildren<HealthBar>();
         GameObject bullet = PoolManager.Instance.GetFreeObject("BulletMain", new Vector3(0, 1.5f, 0), false);
         bullet.GetComponent<Bullet>().Direction = DirectionBullet.Up;
         bullet.SetActive(true);
         Wait(0.1f);
-        Assert.Equal(0.5f, bar.GetPercent());
+        Assert.Equal(1 - main / health, bar.GetPercent(), 3);
         Assert.False(bullet.activeSelf);
 
-        GameObject side = PoolManager.Instance.GetFreeObject("BulletSideWeapon", new Vector3(0, 1.5f, 0), false);
-        side.GetComponent<Bullet>().Direction = DirectionBullet.Left30;
-        Player.levelWeapons[WeaponEnum.Side] = 1;
-        BattleManager.Instance.UpgradeUpdate();
-        side.SetActive(true);
+        GameObject sideBullet = PoolManager.Instance.GetFreeObject("BulletSideWeapon", new Vector3(0, 1.5f, 0), false);
+        sideBullet.GetComponent<Bullet>().Direction = DirectionBullet.Left30;
+        sideBullet.SetActive(true);
         Wait(0.1f);
-        Assert.Equal(0.2f, bar.GetPercent(), 3);
+        Assert.Equal(1 - (main + side) / health, bar.GetPercent(), 3);
     }
 
     [Fact]
@@ -251,6 +261,12 @@ public class GameSceneTests : GameTest
         StartRun();
         Engine.PointerUp();
         Armor();
+        // No traffic, rockets, hazards or bombs: only the chopper's bullets can reach the car.
+        EnemyGenerator.Instance.RestartAll();
+        foreach (GameObject traffic in Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)")))
+        {
+            traffic.SetActive(false);
+        }
         EnemyGenerator.Instance.SpawnChopperEnemies();
         Assert.Equal(1, Count("ChopperLeft") + Count("ChopperRight"));
         Assert.Contains("Chopper", AudioSource.Played);
@@ -384,6 +400,11 @@ public class GameSceneTests : GameTest
         Assert.False(Shown("InGameManager/PauseRoot"));
 
         Click("InGameManager/Tutorial/BtnPlay");
+        Wait(0.5f);
+        // The new run begins like a first one: no speed step, gate or chopper at distance 0.
+        Assert.Equal(0, BattleManager.Instance.CountSpeedLevel);
+        Assert.Equal(0, Count("Gate"));
+        Assert.Equal(0, Count("ChopperLeft") + Count("ChopperRight"));
         Click(Hud + "BtnPause");
         Click("InGameManager/PauseRoot/PanelGamePause/BtnHome");
         Wait(0.2f);
@@ -423,9 +444,15 @@ public class GameSceneTests : GameTest
         int score = (int)Player.score;
         Assert.InRange(score, 40, 60);
         Assert.Equal(score, (int)Player.highScore);
+        long reported = 0;
+        PlayGamesPlatform.Instance.LoadScores(GPGS.leaderboard_high_score, LeaderboardStart.TopScores, 1,
+            LeaderboardCollection.Public, LeaderboardTimeSpan.AllTime, data => reported = data.Scores[0].value);
+        Assert.Equal(score, reported);
 
         Click("InGameManager/PanelGameOver/BtnHome");
         Wait(0.2f);
+        Assert.True(Shown("UIMainMenu/PanelMainMenu"));
+        Assert.Null(Engine.Find("InGameManager"));
         Restart();
         Assert.Equal(score, (int)Player.highScore);
     }

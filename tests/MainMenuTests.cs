@@ -12,16 +12,8 @@ using Xunit;
 /// </summary>
 public class MainMenuTests : GameTest
 {
-    static void Press(Button button)
-    {
-        button.onClick.Invoke();
-        Engine.Run(Engine.FrameTime);
-    }
-
-    static Button[] ShopButtons(string content)
-    {
-        return Engine.Find(content).transform.Cast<Transform>().Select(t => t.GetComponent<Button>()).ToArray();
-    }
+    const string Cars = "UIMainMenu/PanelPaintShop/Content/ContentCar";
+    const string Roads = "UIMainMenu/PanelRoadShop/Content/ContentRoad";
 
     [Fact]
     public void LaunchLoadsTablesPlaysMusicSignsInAndShowsTheTutorialOnce()
@@ -49,7 +41,10 @@ public class MainMenuTests : GameTest
     public void SettingsSliderAndToggleChangeAndKeepTheVolumes()
     {
         Click(Menu + "BtnSetting");
-        Engine.Find("UIMainMenu/PanelSetting/SliderMusic").GetComponent<Slider>().value = 0.4f;
+        // Held, the slider keeps its value: the toggle it turns back on does not jump to full.
+        Assert.True(Engine.Drag("UIMainMenu/PanelSetting/SliderMusic", 0f));
+        Assert.True(Engine.Drag("UIMainMenu/PanelSetting/SliderMusic", 0.4f));
+        Assert.Equal(0.4f, BattleManager.Instance.GetValueMusic());
         Click("UIMainMenu/PanelSetting/ToggleSound");
         Assert.Equal(0f, BattleManager.Instance.GetValueSound());
         Assert.True(Shown("UIMainMenu/PanelSetting/ToggleSound/SoundBg"));
@@ -99,8 +94,16 @@ public class MainMenuTests : GameTest
     [Fact]
     public void PickupUpgradeBuysTheChosenItemsNextLevel()
     {
-        SetCoins(1000);
+        SetCoins(1300);
         Click(Menu + "BtnPickups");
+        Click("UIMainMenu/PanelPickups/BtnBack");
+        Wait(0.5f);
+        // A weapon purchase refills the shared item rows with current levels.
+        Click(Menu + "BtnUpgrade");
+        Click("UIMainMenu/Upgrade/BtnMainWeapon");
+        Click("UIMainMenu/Upgrade/PopupUpgrade/Content/BtnBuy");
+        Click(Menu + "BtnPickups");
+        Assert.Equal("1000", TextOf("UIMainMenu/PanelPickups/TxtCoin"));
         Click("UIMainMenu/PanelPickups/BtnMagnet");
         Assert.Equal("200", TextOf("UIMainMenu/PanelPickups/BtnUpgrade/TxtPrice"));
 
@@ -119,10 +122,9 @@ public class MainMenuTests : GameTest
         Click(Menu + "BtnUpgrade");
         Click("UIMainMenu/Upgrade/BtnPaintShop");
         Wait(0.1f);
-        Button[] cars = ShopButtons("UIMainMenu/PanelPaintShop/Content/ContentCar");
-        Assert.Equal(10, cars.Length);
+        Assert.Equal(10, Engine.Find(Cars).transform.childCount);
 
-        Press(cars[1]);
+        Click(Cars + "/ItemBuy(Clone)#1");
         Assert.Equal("UICarRed", Engine.Find("UIMainMenu/PanelPaintShop/Content/InfoCar").GetComponent<Image>().sprite.name);
         Assert.Equal("1000", TextOf("UIMainMenu/PanelPaintShop/Content/InfoCoin/TxtPrice"));
         Click("UIMainMenu/PanelPaintShop/Content/InfoCoin/BtnBuy");
@@ -137,16 +139,19 @@ public class MainMenuTests : GameTest
     [Fact]
     public void RoadShopSpawnsRoadButtonsAndSelectsAndBuysARoad()
     {
+        SetCoins(2500);
         Click(Menu + "BtnRoadShop");
         Wait(0.1f);
-        Button[] roads = ShopButtons("UIMainMenu/PanelRoadShop/Content/ContentRoad");
-        Assert.Equal(7, roads.Length);
+        Assert.Equal(7, Engine.Find(Roads).transform.childCount);
         Assert.True(Shown("UIMainMenu/PanelRoadShop/Content/BtnEquip"));
 
-        Press(roads[(int)RoadEnum.Snow]);
+        Click(Roads + "/ItemBuy(Clone)#" + (int)RoadEnum.Snow);
         Assert.Equal("UIRoadSnow", Engine.Find("UIMainMenu/PanelRoadShop/Content/InfoRoad").GetComponent<Image>().sprite.name);
-        Click("UIMainMenu/PanelRoadShop/Content/BtnEquip");
+        Assert.Equal("2000", TextOf("UIMainMenu/PanelRoadShop/Content/InfoCoin/TxtPrice"));
+        Assert.False(Shown("UIMainMenu/PanelRoadShop/Content/BtnEquip"));
+        Click("UIMainMenu/PanelRoadShop/Content/InfoCoin/BtnBuy");
 
+        Assert.Equal(500, (int)Player.coin);
         Assert.True(Player.isBuyRoads[RoadEnum.Snow]);
         Assert.Equal(RoadEnum.Snow, BattleManager.Instance.CurrentRoadColor);
         Assert.Equal(1, PlayerPrefs.GetInt("RoadSnow"));
@@ -220,9 +225,9 @@ public class MainMenuTests : GameTest
         Click(Menu + "BtnShareFB");
         Assert.Contains("https://developers.facebook.com/", FB.Shared);
         Assert.Contains("ShareLink success!", Engine.Logs);
-        // The success notice goes to the in-game notify panel, which the menu does not have.
-        Assert.Contains("FacebookManager.ShareCallback", Engine.Errors.Single());
-        Engine.Errors.Clear();
+        Assert.True(Shown("UIMainMenu/PanelNotifyInfo"));
+        Assert.Equal("Congratulation!", TextOf("UIMainMenu/PanelNotifyInfo/Content/TxtTitle"));
+        Assert.Equal("Share successfully", TextOf("UIMainMenu/PanelNotifyInfo/Content/TxtDescription"));
     }
 
     [Fact]
@@ -232,8 +237,9 @@ public class MainMenuTests : GameTest
         Assert.True(Shown("UIMainMenu/PanelAbout"));
         Click(Menu + "BtnRate");
         Click(Menu + "BtnMoreGame");
-        Assert.Equal(new[] { "market://details?id=com.pelvotec.dev.riotroadfightfull", "https://play.google.com/store/apps/dev?id=1234567890123456789" },
-            Engine.OpenedUrls);
+        Assert.Equal(2, Engine.OpenedUrls.Count);
+        Assert.Equal("market://details?id=" + GameConfig.PACKAGE_NAME, Engine.OpenedUrls[0]);
+        Assert.StartsWith("https://play.google.com/store/apps/dev?id=", Engine.OpenedUrls[1]);
 
         Click("UIMainMenu/PanelAbout/BtnClose");
         Wait(0.5f);
@@ -245,8 +251,8 @@ public class MainMenuTests : GameTest
     public void CrossPromotionOpensTheDownloadAndCloses()
     {
         Click("UIMainMenu/CrossPromotion/BtnDownload");
-        Assert.Equal("market://details?id=com.pelvotec.riotwar", Engine.OpenedUrls.Single());
-        Assert.Contains("Panel/DownloadRiotWar/PanelDownloadRiotWar/1", Engine.Find("UIMainMenu/GoogleAnalytics").GetComponent<GoogleAnalyticsV4>().Events);
+        Assert.Equal(Engine.Find("UIMainMenu/CrossPromotion").GetComponent<CrossPromotionController>().crossPromotion.LinkDownloadAndroid, Engine.OpenedUrls.Single());
+        Assert.Contains(Engine.Find("UIMainMenu/GoogleAnalytics").GetComponent<GoogleAnalyticsV4>().Events, e => e.StartsWith("Panel/") && e.EndsWith("/1"));
 
         Click("UIMainMenu/CrossPromotion/BtnClose");
         Assert.False(Shown("UIMainMenu/CrossPromotion/BtnDownload"));
@@ -264,6 +270,12 @@ public class MainMenuTests : GameTest
         Click("UIMainMenu/Upgrade/BtnArmor");
         Escape();
         Assert.False(Shown("UIMainMenu/Upgrade/PopupUpgrade"));
+        Assert.True(Shown("UIMainMenu/Upgrade"));
+
+        Click("UIMainMenu/Upgrade/BtnPaintShop");
+        Wait(0.5f);
+        Escape();
+        Assert.False(Shown("UIMainMenu/PanelPaintShop"));
         Assert.True(Shown("UIMainMenu/Upgrade"));
         Escape();
         Assert.False(Shown("UIMainMenu/Upgrade"));
@@ -289,26 +301,16 @@ public class MainMenuTests : GameTest
     public void IntroCarSwitchesItsClipAndSprite()
     {
         Animator intro = Engine.Find("UIMainMenu/Intro").GetComponent<Animator>();
+        SpriteRenderer car = intro.GetComponent<SpriteRenderer>();
         Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroGreenCar"));
+        car.sprite = null;
         AudioSource.Played.Clear();
         // Start and OnEnable each schedule the switch, so two run every 4 s: Red then Green,
         // then Orange then Blue.
         Wait(8.1f);
         Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroBlueCar"));
         Assert.Equal(4, AudioSource.Played.Count(n => n == "IntroGame"));
-        Assert.Contains(Engine.Find("UIMainMenu/Intro").GetComponent<SpriteRenderer>().sprite.name, MainMenuScene.CarSprites);
-    }
-
-    [Fact]
-    public void PlayLoadsTheGameSceneThroughTheLoadingScreen()
-    {
-        Assert.True(Engine.Click(Menu + "BtnPlay"));
-        Assert.True(Shown("UIMainMenu/PanelFill"));
-        Assert.True(Shown("Loading/AnimLoading"));
-        Wait(0.2f);
-        Assert.Null(Engine.Find("UIMainMenu"));
-        Assert.True(Shown("InGameManager/Tutorial"));
-        Assert.False(Shown("Loading/AnimLoading"));
-        Assert.Equal(100, Player.upgradeWeaponsInfo[WeaponEnum.Armor].Damge);
+        Assert.NotNull(car.sprite);
+        Assert.Contains(car.sprite.name, MainMenuScene.CarSprites);
     }
 }

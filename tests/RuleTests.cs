@@ -86,8 +86,7 @@ public class RuleTests : GameTest
         Assert.True(Shown("UIMainMenu/PanelPaintShop/Content/BtnEquip"));
         Assert.False(Shown("UIMainMenu/PanelPaintShop/Content/InfoCoin"));
 
-        Transform cars = Engine.Find("UIMainMenu/PanelPaintShop/Content/ContentCar").transform;
-        cars.GetChild(6).GetComponent<Button>().onClick.Invoke();
+        Click("UIMainMenu/PanelPaintShop/Content/ContentCar/ItemBuy(Clone)#6");
         Assert.Equal("1500", TextOf("UIMainMenu/PanelPaintShop/Content/InfoCoin/TxtPrice"));
         Assert.False(Shown("UIMainMenu/PanelPaintShop/Content/BtnEquip"));
 
@@ -104,6 +103,11 @@ public class RuleTests : GameTest
         Click(Menu + "BtnRoadShop");
         Wait(0.1f);
         Assert.Equal("2000", TextOf("UIMainMenu/PanelRoadShop/Content/InfoCoin/TxtPrice"));
+        Click("UIMainMenu/PanelRoadShop/Content/InfoCoin/BtnBuy");
+        Assert.True(Shown("UIMainMenu/AniNotEnough"));
+        Assert.Equal(State.PopupNotEnoughMoney, FunctionButtonBack.Instance.state);
+        Assert.False(Player.isBuyRoads[RoadEnum.Snow]);
+        Assert.Equal(0, (int)Player.coin);
 
         Social.ReportProgress(Plugin.GameServiceController.instance.googlePlayService.lstAchievementID[4], 100, ok => { });
         Click(Menu + "BtnLeaderboard");
@@ -246,20 +250,5 @@ public class RuleTests : GameTest
         PoolManager.Instance.GetFreeObject("Rocket", Car.transform.position).GetComponent<Obstacle>().Init();
         Wait(0.1f);
         Assert.Equal(0f, Car.CurrentPercentHealth);
-    }
-
-    [Fact]
-    public void GameOverReportsTheBestScoreToTheHighScoreLeaderboard()
-    {
-        StartRun();
-        Wait(3f);
-        Car.DamageHurt(1000);
-        Wait(2f);
-        int best = (int)Player.highScore;
-        Assert.True(best > 0);
-        long reported = 0;
-        PlayGamesPlatform.Instance.LoadScores(GPGS.leaderboard_high_score, GooglePlayGames.BasicApi.LeaderboardStart.TopScores, 1,
-            GooglePlayGames.BasicApi.LeaderboardCollection.Public, GooglePlayGames.BasicApi.LeaderboardTimeSpan.AllTime, data => reported = data.Scores[0].value);
-        Assert.Equal(best, reported);
     }
 }

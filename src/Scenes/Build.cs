@@ -163,13 +163,20 @@ public static class Build
 
     /// <summary>
     /// The child 0 of a popup: its EffectPanel fades in on enable and fades out to scale zero,
-    /// which hides the popup.
+    /// which hides the popup. A panel the back button closes also hides through the fade-out's
+    /// DeactiveObject event, which refreshes the back button's state.
     /// </summary>
-    public static GameObject EffectContent(GameObject popup)
+    public static GameObject EffectContent(GameObject popup, bool refreshesBack = false)
     {
         GameObject content = Obj("Content", popup);
-        Anim(content, Clip("FadeIn").Scale(Vector3.zero, Vector3.one), Clip("FadeOut").Scale(null, Vector3.zero));
+        AnimationClip fadeOut = Clip("FadeOut").Scale(null, Vector3.zero);
+        Anim(content, Clip("FadeIn").Scale(Vector3.zero, Vector3.one), fadeOut);
         content.AddComponent<EffectPanel>();
+        if (refreshesBack)
+        {
+            content.AddComponent<DeactiveObject>().ListObjs = new GameObject[] { popup };
+            fadeOut.Event(fadeOut.length, "DeactiveListGameObject");
+        }
         return content;
     }
 

@@ -83,7 +83,7 @@ public static class MainMenuScene
         GameObject cross = Obj("CrossPromotion", root);
         CrossPromotionController promotion = cross.AddComponent<CrossPromotionController>();
         promotion.LinkFile = "CrossPromotion.json";
-        promotion.crossPromotion = new CrossPromotion { TitleGame = "Riot War", LinkDownloadAndroid = "market://details?id=com.pelvotec.riotwar" };
+        promotion.crossPromotion = new CrossPromotion { TitleGame = "Cross promotion", LinkDownloadAndroid = "market://details?id=com.example.crosspromotion" };
         promotion.imgBG = Img(cross, "ImgBG", "CrossPromotionBG");
         Btn(cross, "BtnDownload", promotion.ButtonDownload);
         Btn(cross, "BtnClose", promotion.ButtonClose);
@@ -228,9 +228,9 @@ public static class MainMenuScene
     {
         GameObject panel = Obj("PanelPaintShop", root);
         SetState(panel, State.PanelPaintShop);
-        GameObject content = EffectContent(panel);
+        GameObject content = EffectContent(panel, true);
         ColorShop shop = content.AddComponent<ColorShop>();
-        shop.ScriptDeactiveObject = panel.AddComponent<DeactiveObject>();
+        shop.ScriptDeactiveObject = content.GetComponent<DeactiveObject>();
         shop.InfoCar = Img(content, "InfoCar");
         shop.TxtInfoCoin = Txt(content, "TxtCoin");
         shop.parentContentCar = Obj("ContentCar", content);
@@ -250,7 +250,7 @@ public static class MainMenuScene
     {
         GameObject panel = Obj("PanelRoadShop", root);
         SetState(panel, State.PanelRoadShop);
-        GameObject content = EffectContent(panel);
+        GameObject content = EffectContent(panel, true);
         RoadShop shop = content.AddComponent<RoadShop>();
         UnityEngine.Engine.SetField(shop, "PriceColor", 2000);
         shop.InfoRoad = Img(content, "InfoRoad");
@@ -272,7 +272,7 @@ public static class MainMenuScene
     {
         GameObject panel = Obj("PanelShop", root);
         SetState(panel, State.PanelShop);
-        GameObject content = EffectContent(panel);
+        GameObject content = EffectContent(panel, true);
         UIShopIAP shop = content.AddComponent<UIShopIAP>();
         shop.TxtCoin = Txt(content, "TxtCoin");
         shop.btnVideoView = Btn(content, "BtnVideo", menu.ButtonShowVideo).gameObject;
