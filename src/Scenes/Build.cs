@@ -41,11 +41,6 @@ public static class Build
         return go;
     }
 
-    public static T Add<T>(GameObject go) where T : Component
-    {
-        return go.AddComponent<T>();
-    }
-
     public static NameState SetState(GameObject go, State state)
     {
         NameState nameState = go.AddComponent<NameState>();

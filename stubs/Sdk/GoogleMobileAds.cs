@@ -1,6 +1,6 @@
-// Stand-in for the mobile ads SDK (GoogleMobileAds.Api): a plain local stand-in. Loads succeed;
-// show and hide record whether the ad is visible. The SDK's enums (Gender, AdPosition) stay in the
-// game's src folder, so they are taken here as plain enums.
+// Stand-in for the mobile ads SDK (GoogleMobileAds.Api): a plain local stand-in with only the
+// members the game's scripts call. Loads succeed; nothing shows. The SDK's enums (Gender,
+// AdPosition) stay in the game's src folder, so they are taken here as plain enums.
 using System;
 using System.Collections.Generic;
 
@@ -32,28 +32,23 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        public bool IsLoaded { get; private set; }
-        public bool IsVisible { get; private set; }
-
         public BannerView(string adUnitId, AdSize size, Enum position) { }
 
-        public void LoadAd(AdRequest request) { IsLoaded = true; }
-        public void Show() { IsVisible = true; }
-        public void Hide() { IsVisible = false; }
-        public void Destroy() { IsVisible = IsLoaded = false; }
+        public void LoadAd(AdRequest request) { }
+        public void Show() { }
+        public void Hide() { }
+        public void Destroy() { }
     }
 
     public class InterstitialAd
     {
         bool m_Loaded;
 
-        public bool IsVisible { get; private set; }
-
         public InterstitialAd(string adUnitId) { }
 
         public void LoadAd(AdRequest request) { m_Loaded = true; }
         public bool IsLoaded() { return m_Loaded; }
-        public void Show() { IsVisible = m_Loaded; }
-        public void Destroy() { IsVisible = m_Loaded = false; }
+        public void Show() { }
+        public void Destroy() { m_Loaded = false; }
     }
 }

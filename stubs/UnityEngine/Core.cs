@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity): objects, game objects, components, transforms and
-// behaviours with their timers and coroutines. Engine.cs runs the frame loop over them.
+// behaviours with their timers and coroutines, with only the members the game's scripts call.
+// Engine.cs runs the frame loop over them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -80,8 +81,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -95,7 +94,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return m_Transform; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return m_Active; } }
 
         public bool activeInHierarchy

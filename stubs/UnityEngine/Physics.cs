@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (not Unity): plain 2D physics. Bodies move by their velocity each
-// step, and fall where their gravity scale asks; newly overlapping boxes get trigger or collision
-// messages. No other forces, no response.
+// Stand-in for the Unity engine (not Unity): plain 2D physics, with only the members the game's
+// scripts call. Bodies move by their velocity each step, and fall where their gravity scale asks;
+// newly overlapping boxes get trigger or collision messages. No other forces, no response.
 using System;
 using System.Collections.Generic;
 
@@ -54,7 +54,6 @@ namespace UnityEngine
     {
         public Collider2D collider { get; internal set; }
         public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
     }
 
     public static class Physics2D

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not Unity): time, input, logging, saves, resources, application,
-// and the rendering and audio components, which draw and play nothing but record what they show.
+// and the rendering and audio components, with only the members the game's scripts call. Nothing
+// is drawn or played; audio records what plays.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -31,7 +32,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Space, Return }
+    public enum KeyCode { Escape }
 
     public static class Input
     {
@@ -218,7 +219,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material sharedMaterial;
         public string sortingLayerName = "Default";
         [NonSerialized] Material m_Instance;
@@ -256,7 +256,7 @@ namespace UnityEngine
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite(texture.name); }
     }
 
-    public enum TextureFormat { RGB24, RGBA32 }
+    public enum TextureFormat { RGB24 }
 
     public class Texture2D : Object
     {
@@ -284,13 +284,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        public bool isPlaying { get; private set; }
-
-        public void Play() { isPlaying = true; }
+        public void Play() { }
         public void Simulate(float t, bool withChildren, bool restart) { }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter }
+    public enum TextAnchor { UpperLeft }
 
     public class GUIStyleState
     {
@@ -306,10 +304,8 @@ namespace UnityEngine
 
     public static class GUI
     {
-        /// <summary>The last label drawn by OnGUI; nothing reaches a screen.</summary>
-        public static string LastLabel;
-
-        public static void Label(Rect position, string text, GUIStyle style) { LastLabel = text; }
+        /// <summary>Nothing reaches a screen.</summary>
+        public static void Label(Rect position, string text, GUIStyle style) { }
     }
 
     public class AudioClip : Object
@@ -325,20 +321,17 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = clip != null;
             if (clip != null)
             {
                 Played.Add(clip.name);
             }
         }
 
-        public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
-        public void UnPause() { isPlaying = clip != null; }
+        public void Stop() { }
+        public void Pause() { }
+        public void UnPause() { }
 
         public void PlayOneShot(AudioClip oneShot)
         {
@@ -351,8 +344,6 @@ namespace UnityEngine
 
     public class WWWForm
     {
-        public readonly Dictionary<string, byte[]> Fields = new Dictionary<string, byte[]>();
-
-        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { Fields[fieldName] = contents; }
+        public void AddBinaryData(string fieldName, byte[] contents, string fileName) { }
     }
 }

@@ -46,7 +46,6 @@ namespace UnityEngine.UI
     public class Text : Behaviour
     {
         public string text = string.Empty;
-        public Color color = Color.white;
     }
 
     public class Image : Behaviour
@@ -115,7 +114,7 @@ namespace UnityEngine.EventSystems
 {
     using UnityEngine.Events;
 
-    public enum EventTriggerType { PointerEnter, PointerExit, PointerDown, PointerUp, PointerClick }
+    public enum EventTriggerType { PointerDown, PointerUp }
 
     public class BaseEventData { }
 
