@@ -1,8 +1,6 @@
 using System.Linq;
 using System.Reflection;
-using GooglePlayGames;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
