@@ -157,6 +157,7 @@ public class BattleManager : MonoBehaviour
             if (this != m_Instance)
             {
                 Destroy(this.gameObject);
+                return;
             }
         }
 

@@ -27,8 +27,9 @@ public class BossPlane : MonoBehaviour
         // initialised with its level only the first time.
         m_ParentObject = transform.parent.gameObject;
         Init(EnemyGenerator.Instance.m_CurrBossLevel);
-        // On the first activation OnEnable has already started MoveFirt, so two entry coroutines
-        // run together.
+        // On the first activation OnEnable has already started MoveFirt; it is stopped so that only
+        // one entry coroutine moves the parent.
+        StopAllCoroutines();
         StartCoroutine(MoveFirt());
     }
     void OnEnable()

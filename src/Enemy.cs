@@ -125,9 +125,9 @@ public class Enemy : MonoBehaviour
 
     public void IncreaseSpeed()
     {
-        // IncreaseSpeed also passes through SetSpeed, so SpeedBefor becomes 20 as well.
+        // The velocity is set without SetSpeed, so SpeedBefor keeps the speed to go back to.
         Speed = 1f; Speed *= 20f;
-        SetSpeed(Speed);
+        m_Rigidbody2D.velocity = (Vector2.down) * Speed;
     }
 
     public void DecreaseSpeed()
@@ -327,7 +327,11 @@ public class Enemy : MonoBehaviour
         Collider2D[] enemies = Physics2D.OverlapCircleAll(originCenter, radius, layerMask);
         foreach(Collider2D enemy in enemies)
         {
-            enemy.gameObject.GetComponent<Enemy>().Die();
+            // A neighbour already killed by an inner blast of this chain is skipped.
+            if (enemy.gameObject.activeSelf)
+            {
+                enemy.gameObject.GetComponent<Enemy>().Die();
+            }
         }
     }
 

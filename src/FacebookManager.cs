@@ -191,6 +191,7 @@ public class FacebookManager : MonoBehaviour
         // JPEG quality 65 of 100 keeps the upload small; the bytes are JPEG even though the file
         // name ends in .png.
         byte[] screenshot = tex.EncodeToJPG(65);
+        Destroy(tex);
 
         WWWForm wwwForm = new WWWForm();
         wwwForm.AddBinaryData("image", screenshot, "Screenshot.png");

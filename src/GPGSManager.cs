@@ -102,8 +102,14 @@ public class GPGSManager : Singleton<GPGSManager>
     {
         Debug.Log("RequestInterstitial");
 
-        // Initialize an InterstitialAd.
+        // Initialize an InterstitialAd, releasing the previous one.
+        if (m_Interstitial != null)
+        {
+            m_Interstitial.Destroy();
+        }
         m_Interstitial = new InterstitialAd(m_InterstitialId);
+        // Closing the ad loads the next one.
+        m_Interstitial.OnAdClosed += HandleInterstitialClosed;
         // Load the interstitial with the request.
         m_Interstitial.LoadAd(CreateAdRequest());
     }

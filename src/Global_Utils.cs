@@ -54,7 +54,11 @@ public class Global_Utils
                 {
                     road = new RoadAchievementDTO("RoadSunset", achievements[i].completed);
                 }
-                lstRoadServices.Add(road);
+                // Achievements that are not road achievements are not stored.
+                if (road != null)
+                {
+                    lstRoadServices.Add(road);
+                }
             }
         }
     }

@@ -21,8 +21,9 @@ public class IntroGame : MonoBehaviour
         count = 0;
         m_Animator = GetComponent<Animator>();
         m_SpriteRender = GetComponent<SpriteRenderer>();
-        // Repeats every 4 seconds with a 4 second delay first; OnEnable also schedules it, so on
-        // first activation two repeats run together.
+        // Repeats every 4 seconds with a 4 second delay first. OnEnable has already scheduled it on
+        // this first activation, so that one is cancelled and only one repeat runs.
+        CancelInvoke("RandomeAnimation");
         InvokeRepeating("RandomeAnimation", 4, 4);
     }
 

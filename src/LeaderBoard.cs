@@ -40,7 +40,7 @@ public class LeaderBoard : MonoBehaviour
     const int m_kMaxRankUser = 10;
 
     /// <summary>
-    /// Number of top rows. ShowMedal expects exactly three.
+    /// Number of top rows. ShowMedal has a medal for each of the three.
     /// </summary>
     const int m_kMaxTopUser = 3;
 
@@ -121,6 +121,8 @@ public class LeaderBoard : MonoBehaviour
                         else
                         {
                             Lbcontent = ContentTopUser;
+                            // The top rows may come after the panel has opened.
+                            onComplete = ShowMedal;
                         }
                         StartCoroutine(WatingCreateUser(lstData, referencespawn, Lbcontent, onComplete));
                     });
@@ -139,6 +141,7 @@ public class LeaderBoard : MonoBehaviour
         {
             Destroy(lstObjData[i]);
         }
+        lstObjData.Clear();
     }
 
     void HideLeaderboard()
@@ -157,8 +160,8 @@ public class LeaderBoard : MonoBehaviour
         ResetLeaderBoard();
         
 
-        // Both loads run in parallel. The panel opens when the player-centred one finishes, and
-        // ShowMedal expects the top rows to exist by then.
+        // Both loads run in parallel. The panel opens when the player-centred one finishes.
+        // ShowMedal runs at the end of each load, so the medals are set whichever ends last.
         LeaderBoardLoader(LeaderboardStart.TopScores, m_kMaxTopUser, lstInfoUserTop,ObjItemTopUser);
         LeaderBoardLoader(LeaderboardStart.PlayerCentered, m_kMaxRankUser, lstInfoUserCenter,ObjItem);
     }
@@ -219,23 +222,33 @@ public class LeaderBoard : MonoBehaviour
     }
 
     /// <summary>
-    /// Child 0 is skipped; the three top rows are expected at children 1–3, gold to copper.
-    /// GetChild throws if fewer children exist.
+    /// Child 0 is skipped; the top rows are at children 1–3, gold to copper. A medal whose row is
+    /// not there yet, or with fewer than three players, is skipped.
     /// </summary>
     void ShowMedal()
     {
         ResourceManager resResource = BattleManager.Instance.resources;
         int indexUser = 1;
-        ItemLeaderBoard item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
-        item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Gold));
+        ItemLeaderBoard item;
+        if (ContentTopUser.transform.childCount > indexUser)
+        {
+            item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
+            item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Gold));
+        }
 
         indexUser = 2;
-        item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
-        item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Silver));
+        if (ContentTopUser.transform.childCount > indexUser)
+        {
+            item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
+            item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Silver));
+        }
 
         indexUser = 3;
-        item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
-        item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Copper));
+        if (ContentTopUser.transform.childCount > indexUser)
+        {
+            item = ContentTopUser.transform.GetChild(indexUser).GetComponent<ItemLeaderBoard>();
+            item.SetSpriteMedal(resResource.GetMedalByType(MedalEnum.Copper));
+        }
     }
 
     void LoadScoreCenterPlayer(ILeaderboard myLeaderboard)

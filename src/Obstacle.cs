@@ -37,7 +37,7 @@ public class Obstacle : MonoBehaviour
 
     public void Init(float speed = 8.1f)
     {
-        transform.rotation = new Quaternion(0f, 0f, 0f, 0f);
+        transform.rotation = Quaternion.identity;
         SetSpeed(speed);
     }
 

@@ -171,9 +171,8 @@ public class PickupUpgrade : MonoBehaviour
         {
             return;
         }
-        // Coins must exceed the price strictly, so with 500 coins and a price of 500 the
-        // not-enough panel opens.
-        if ((int)BattleManager.Instance.playerInfo.coin > m_PriceItem_Current)
+        // Coins equal to the price are enough, so with 500 coins a price of 500 is paid.
+        if ((int)BattleManager.Instance.playerInfo.coin >= m_PriceItem_Current)
         {
             int CoinOld = (int)BattleManager.Instance.playerInfo.coin;
             int CoinNew = CoinOld - m_PriceItem_Current;

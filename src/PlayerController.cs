@@ -74,6 +74,7 @@ public class PlayerController : MonoBehaviour
     }
     public float m_CurrentHealth;
     public float m_Health;
+    bool m_IsDie;
 
     float m_CurrentTimeUseScoreFactorPickUp;
     [HideInInspector]
@@ -243,6 +244,7 @@ public class PlayerController : MonoBehaviour
         // The armor upgrade's Damge value is used as the maximum health.
         m_Health = BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Armor].Damge;
         m_CurrentHealth = m_Health;
+        m_IsDie = false;
 
         m_CurrentTimeUseScoreFactorPickUp = Profile.Instance.MulfactorDuration;
 
@@ -379,12 +381,13 @@ public class PlayerController : MonoBehaviour
 
     public void Die()
     {
-        // Die sets health to exactly 0, so this stops the repeated calls from Update and from
-        // CheckCrazyAction after the first death.
-        if (m_CurrentHealth == 0) // prevent some custom cases
+        // Stops the repeated calls from Update and from CheckCrazyAction after the first death,
+        // also when a hit took health to exactly 0.
+        if (m_IsDie) // prevent some custom cases
         {
             return;
         }
+        m_IsDie = true;
 
         PoolManager.Instance.GetFreeObject("ExplosionRed", transform.position);
 
@@ -1075,15 +1078,16 @@ public class PlayerController : MonoBehaviour
         PlayBackgroundMusic();
         m_CurrentHealth = m_Health;
         m_CurrentPercentHealth = 1f;
+        m_IsDie = false;
 
         GameHud_Script.UpdateHealthUI();
+
+        // Restore the position saved by HidePlayer, so the boost text shows above the car.
+        transform.position = PosPlayerTemp;
 
         // Revival starts a boost, so the car returns unhurt and clears the enemies near it when
         // the boost ends.
         ProcessReceivePickUp(PickUpType.Immortal);
-
-        // Restore the position saved by HidePlayer.
-        transform.position = PosPlayerTemp;
     }
 
     public void PlayGame()

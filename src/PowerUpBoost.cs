@@ -20,11 +20,12 @@ public class PowerUpBoost : MonoBehaviour
         //check trigger enemy
         bool isEnemy = collider.gameObject.layer == GameConfig.ENEMY_LAYER; //enemy xe tang
 
-        bool typeRocket1 = collider.gameObject.layer == (int) layerRocket;
+        // The masks hold one bit per layer, so the collider's layer is tested as a bit.
+        bool typeRocket1 = ((int) layerRocket & (1 << collider.gameObject.layer)) != 0;
 
-        bool typeRocket2 = collider.gameObject.layer == (int) layerRoadObstacle;
+        bool typeRocket2 = ((int) layerRoadObstacle & (1 << collider.gameObject.layer)) != 0;
 
-        bool typeRocket3 = collider.gameObject.layer == (int)LayerChopper;
+        bool typeRocket3 = ((int)LayerChopper & (1 << collider.gameObject.layer)) != 0;
 
         // Colliders on these layers die only if they carry an Enemy component; any other collider
         // is ignored.

@@ -178,7 +178,7 @@ public class SoundManager : Singleton<SoundManager>
 
         m_SfxMusic.loop = true;
         m_SfxMusic.clip = clip;
-        SetMusicVolume(BattleManager.Instance.GetValueMusic());
+        m_SfxMusic.volume = BattleManager.Instance.GetValueSound();
         m_SfxMusic.Play();
     }
 

@@ -134,11 +134,13 @@ public class GameSceneTests : GameTest
         Wait(0.1f);
         Enemy truck = SpawnEnemy("FuelTruck", new Vector3(0, 3, 0));
         SpawnEnemy("FuelTruck", new Vector3(2, 3, 0));
+        // In reach of both blasts, it dies once.
+        SpawnEnemy("WeakCar", new Vector3(1, 3, 0));
         Enemy far = SpawnEnemy("WeakCar", new Vector3(4.5f, 3, 0));
         long killed = Player.enemyKilled;
 
         truck.Die();
-        Assert.Equal(killed + 3, Player.enemyKilled);
+        Assert.Equal(killed + 4, Player.enemyKilled);
         Assert.False(far.gameObject.activeSelf);
         Assert.True(PoolManager.Instance.GetCount("BigExplosion") > 0);
     }
@@ -437,7 +439,8 @@ public class GameSceneTests : GameTest
     {
         StartRun();
         Wait(5f);
-        Car.DamageHurt(1000);
+        // A hit that takes health to exactly zero kills the car.
+        Car.DamageHurt((int)Car.m_CurrentHealth);
         Wait(2f);
         Assert.False(Shown("InGameManager/PanelSaveMe"));
         Assert.True(Shown("InGameManager/PanelGameOver"));

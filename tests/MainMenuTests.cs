@@ -190,8 +190,6 @@ public class MainMenuTests : GameTest
     [Fact]
     public void LeaderboardAsksForLoginThenListsTheScoresWithMedals()
     {
-        PlayGamesPlatform.Instance.SubmitScore("a", "Ann", 900, GPGS.leaderboard_high_score);
-        PlayGamesPlatform.Instance.SubmitScore("b", "Bob", 700, GPGS.leaderboard_high_score);
         Social.ReportScore(800, GPGS.leaderboard_high_score, ok => { });
 
         Click(Menu + "BtnLeaderboard");
@@ -200,10 +198,17 @@ public class MainMenuTests : GameTest
         Assert.False(Shown("UIMainMenu/Panel_Login"));
         Click(Menu + "BtnLeaderboard");
         Wait(0.5f);
+        // A lone player gets the gold medal only.
+        Transform top = Engine.Find("UIMainMenu/LeaderBoard/Panel_LeaderBoard/ContentTopUser").transform;
+        Assert.Equal(2, top.childCount);
+        Assert.Equal("MedalGold", top.GetChild(1).GetComponent<ItemLeaderBoard>().imgIconMedal.sprite.name);
 
+        PlayGamesPlatform.Instance.SubmitScore("a", "Ann", 900, GPGS.leaderboard_high_score);
+        PlayGamesPlatform.Instance.SubmitScore("b", "Bob", 700, GPGS.leaderboard_high_score);
+        Click(Menu + "BtnLeaderboard");
+        Wait(0.5f);
         Assert.True(Shown("UIMainMenu/LeaderBoard/Panel_LeaderBoard"));
         Assert.False(Shown("UIMainMenu/LeaderBoard/TxtLoading"));
-        Transform top = Engine.Find("UIMainMenu/LeaderBoard/Panel_LeaderBoard/ContentTopUser").transform;
         Assert.Equal(4, top.childCount);
         Assert.Equal("Ann", top.GetChild(1).GetComponent<ItemLeaderBoard>().txtName.text);
         Assert.Equal("MedalGold", top.GetChild(1).GetComponent<ItemLeaderBoard>().imgIconMedal.sprite.name);
@@ -305,11 +310,10 @@ public class MainMenuTests : GameTest
         Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroGreenCar"));
         car.sprite = null;
         AudioSource.Played.Clear();
-        // Start and OnEnable each schedule the switch, so two run every 4 s: Red then Green,
-        // then Orange then Blue.
-        Wait(8.1f);
-        Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroBlueCar"));
-        Assert.Equal(4, AudioSource.Played.Count(n => n == "IntroGame"));
+        // One switch every 4 s, to the next clip.
+        Wait(4.1f);
+        Assert.True(intro.GetCurrentAnimatorStateInfo(0).IsName("IntroRedCar"));
+        Assert.Equal(1, AudioSource.Played.Count(n => n == "IntroGame"));
         Assert.NotNull(car.sprite);
         Assert.Contains(car.sprite.name, MainMenuScene.CarSprites);
     }

@@ -54,14 +54,19 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void PickupUpgradeNeedsMoreCoinsThanThePriceAndStopsAtLevelTen()
+    public void PickupUpgradeNeedsCoinsUpToThePriceAndStopsAtLevelTen()
     {
-        SetCoins(200);
         Click(Menu + "BtnPickups");
         Click("UIMainMenu/PanelPickups/BtnMagnet");
+        int price = int.Parse(TextOf("UIMainMenu/PanelPickups/BtnUpgrade/TxtPrice"));
+        SetCoins(price - 1);
         Click("UIMainMenu/PanelPickups/BtnUpgrade");
         Assert.True(Shown("UIMainMenu/AniNotEnough"));
         Assert.Equal(1, Player.levelItems[ItemEnum.Magnet]);
+        SetCoins(price);
+        Click("UIMainMenu/PanelPickups/BtnUpgrade");
+        Assert.Equal(2, Player.levelItems[ItemEnum.Magnet]);
+        Assert.Equal(0, (int)Player.coin);
 
         SetCoins(100000);
         Player.levelItems[ItemEnum.Hp] = 10;
@@ -107,6 +112,7 @@ public class RuleTests : GameTest
         Assert.False(Player.isBuyRoads[RoadEnum.Snow]);
         Assert.Equal(0, (int)Player.coin);
 
+        Social.ReportProgress("achievement_other", 100, ok => { });
         Social.ReportProgress(Plugin.GameServiceController.instance.googlePlayService.lstAchievementID[4], 100, ok => { });
         Click(Menu + "BtnLeaderboard");
         Click("UIMainMenu/Panel_Login/BtnLogin");
@@ -119,9 +125,12 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void SpeedStepsStopAfterFourAndOnlyTheCurrentSpeedRisesWhileBoosted()
+    public void SpeedStepsStopAfterFourAndABoostRaisesSpeedsOnlyWhileItLasts()
     {
         StartRun();
+        Engine.PointerUp();
+        Car.m_Health = Car.m_CurrentHealth = 100000;
+        Wait(2.5f);
         BattleManager battle = BattleManager.Instance;
         for (int i = 0; i < 6; i++)
         {
@@ -130,6 +139,13 @@ public class RuleTests : GameTest
         Assert.Equal(4, battle.CountSpeedLevel);
         Assert.Equal(1.4f, battle.BackgroundSpeedPlus, 3);
         Assert.Equal(4.84f, battle.SpeedHazardPlus, 3);
+
+        Enemy enemy = Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)")).First().GetComponent<Enemy>();
+        float speed = enemy.Speed;
+        Car.StartImmortalMode();
+        Assert.NotEqual(speed, enemy.Speed);
+        Car.StopImmortalMode();
+        Assert.Equal(speed, enemy.Speed);
 
         battle.Init();
         Car.StartImmortalMode();

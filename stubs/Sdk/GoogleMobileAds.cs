@@ -46,6 +46,9 @@ namespace GoogleMobileAds.Api
 
         public InterstitialAd(string adUnitId) { }
 
+        /// <summary>Nothing shows here, so no ad is ever closed and a handler is not kept.</summary>
+        public event EventHandler<EventArgs> OnAdClosed { add { } remove { } }
+
         public void LoadAd(AdRequest request) { m_Loaded = true; }
         public bool IsLoaded() { return m_Loaded; }
         public void Show() { }
