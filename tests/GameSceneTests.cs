@@ -11,8 +11,6 @@ public class GameSceneTests : GameTest
 {
     const string Hud = "InGameManager/GameHud/";
 
-    static PlayerController Car { get { return PlayerController.Instance; } }
-
     static int Count(string prefab) { return Engine.FindActive(prefab + "(Clone)").Count; }
 
     static GameObject Spawn(string prefab, Vector3 position)
@@ -35,12 +33,6 @@ public class GameSceneTests : GameTest
             Car.StartImmortalMode();
             Wait(2.5f);
         }
-    }
-
-    /// <summary>Keeps the car alive through hits, for the jobs that need a long run.</summary>
-    static void Armor()
-    {
-        Car.m_Health = Car.m_CurrentHealth = 100000;
     }
 
     [Fact]
@@ -265,7 +257,7 @@ public class GameSceneTests : GameTest
         Armor();
         // No traffic, rockets, hazards or bombs: only the chopper's bullets can reach the car.
         EnemyGenerator.Instance.RestartAll();
-        foreach (GameObject traffic in Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)")))
+        foreach (GameObject traffic in Traffic())
         {
             traffic.SetActive(false);
         }

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -49,6 +51,20 @@ public abstract class GameTest : IDisposable
     }
 
     protected static PlayerInfo Player { get { return BattleManager.Instance.playerInfo; } }
+
+    protected static PlayerController Car { get { return PlayerController.Instance; } }
+
+    /// <summary>Keeps the car alive through hits, for the jobs that need a long run.</summary>
+    protected static void Armor()
+    {
+        Car.m_Health = Car.m_CurrentHealth = 100000;
+    }
+
+    /// <summary>The traffic cars on the road.</summary>
+    protected static IEnumerable<GameObject> Traffic()
+    {
+        return Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)"));
+    }
 
     protected static void Wait(float seconds) { Engine.Run(seconds); }
 

@@ -8,8 +8,6 @@ using Xunit;
 /// </summary>
 public class RuleTests : GameTest
 {
-    static PlayerController Car { get { return PlayerController.Instance; } }
-
     [Fact]
     public void DataTablesAnswerLevelsOneToTenAndNullOtherwise()
     {
@@ -129,7 +127,7 @@ public class RuleTests : GameTest
     {
         StartRun();
         Engine.PointerUp();
-        Car.m_Health = Car.m_CurrentHealth = 100000;
+        Armor();
         Wait(2.5f);
         BattleManager battle = BattleManager.Instance;
         for (int i = 0; i < 6; i++)
@@ -140,7 +138,7 @@ public class RuleTests : GameTest
         Assert.Equal(1.4f, battle.BackgroundSpeedPlus, 3);
         Assert.Equal(4.84f, battle.SpeedHazardPlus, 3);
 
-        Enemy enemy = Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)")).First().GetComponent<Enemy>();
+        Enemy enemy = Traffic().First().GetComponent<Enemy>();
         float speed = enemy.Speed;
         Car.StartImmortalMode();
         Assert.NotEqual(speed, enemy.Speed);
@@ -158,7 +156,7 @@ public class RuleTests : GameTest
 
     static bool EnemyAtLevel(int level)
     {
-        return Prefabs.Enemies.SelectMany(n => Engine.FindActive(n + "(Clone)")).Select(go => go.GetComponent<Enemy>())
+        return Traffic().Select(go => go.GetComponent<Enemy>())
             .Any(e => e.Score == DataManager.Instance.GetEnemyInfoValue(e.Type.ToString(), level).Point);
     }
 
@@ -167,7 +165,7 @@ public class RuleTests : GameTest
     {
         StartRun();
         Engine.PointerUp();
-        Car.m_Health = Car.m_CurrentHealth = 100000;
+        Armor();
         Player.score = 2500f;
         Wait(2.5f);
         Assert.True(EnemyAtLevel(2));
