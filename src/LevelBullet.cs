@@ -1,10 +1,3 @@
-using UnityEngine;
-
-public enum DirectionBullet
-{
-	Up, Left30, Right30
-}
-
 /// <summary>
 /// Underlying values run 0 to 4, one below each name's number.
 /// </summary>

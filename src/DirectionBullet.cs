@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public enum DirectionBullet
+{
+	Up, Left30, Right30
+}
