@@ -181,7 +181,7 @@ public class BattleManager : MonoBehaviour
         IsPause = false;
 
         CountSpeedLevel = 0;
-        BackgroundSpeedPlus = 0.8f;
+        BackgroundSpeedPlus = GameConfig.BG_DEFAULT_SPEED;
         BackgroundSpeedCurrent = BackgroundSpeedPlus;
         SpeedEnemyPlus = 0;
         SpeedHazardPlus = 0;
@@ -228,7 +228,7 @@ public class BattleManager : MonoBehaviour
     /// </summary>
     public Dictionary<ItemEnum, UpgradeItemInfo> GetListItemNext()
     {
-        if (playerInfo.levelItems[ItemEnum.Boost] >= 10)
+        if (playerInfo.levelItems[ItemEnum.Boost] >= GameConfig.MAX_LEVEL)
         {
             playerInfo.upgradeItemsInfo[ItemEnum.Boost] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Boost", playerInfo.levelItems[ItemEnum.Boost]);
         }
@@ -237,7 +237,7 @@ public class BattleManager : MonoBehaviour
             playerInfo.upgradeItemsInfo[ItemEnum.Boost] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Boost", playerInfo.levelItems[ItemEnum.Boost] + 1);
         }
 
-        if (playerInfo.levelItems[ItemEnum.Magnet] >= 10)
+        if (playerInfo.levelItems[ItemEnum.Magnet] >= GameConfig.MAX_LEVEL)
         {
             playerInfo.upgradeItemsInfo[ItemEnum.Magnet] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Magnet", playerInfo.levelItems[ItemEnum.Magnet]);
         }
@@ -246,7 +246,7 @@ public class BattleManager : MonoBehaviour
             playerInfo.upgradeItemsInfo[ItemEnum.Magnet] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Magnet", playerInfo.levelItems[ItemEnum.Magnet] + 1);
         }
 
-        if (playerInfo.levelItems[ItemEnum.Mulfactor] >= 10)
+        if (playerInfo.levelItems[ItemEnum.Mulfactor] >= GameConfig.MAX_LEVEL)
         {
             playerInfo.upgradeItemsInfo[ItemEnum.Mulfactor] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Mulfactor", playerInfo.levelItems[ItemEnum.Mulfactor]);
         }
@@ -255,7 +255,7 @@ public class BattleManager : MonoBehaviour
             playerInfo.upgradeItemsInfo[ItemEnum.Mulfactor] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Mulfactor", playerInfo.levelItems[ItemEnum.Mulfactor] + 1);
         }
 
-        if (playerInfo.levelItems[ItemEnum.Hp] >= 10)
+        if (playerInfo.levelItems[ItemEnum.Hp] >= GameConfig.MAX_LEVEL)
         {
             playerInfo.upgradeItemsInfo[ItemEnum.Hp] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Hp", playerInfo.levelItems[ItemEnum.Hp]);
         }
@@ -264,7 +264,7 @@ public class BattleManager : MonoBehaviour
             playerInfo.upgradeItemsInfo[ItemEnum.Hp] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("Hp", playerInfo.levelItems[ItemEnum.Hp] + 1);
         }
 
-        if (playerInfo.levelItems[ItemEnum.DoubleShoot] >= 10)
+        if (playerInfo.levelItems[ItemEnum.DoubleShoot] >= GameConfig.MAX_LEVEL)
         {
             playerInfo.upgradeItemsInfo[ItemEnum.DoubleShoot] = Singleton<DataManager>.Instance.GetObjectUpgradeItem("DoubleShoot", playerInfo.levelItems[ItemEnum.DoubleShoot]);
         }

@@ -55,9 +55,9 @@ public class Boss : MonoBehaviour {
 
     protected void OnTriggerEnter2D(Collider2D other)
     {
-        // Only objects on physics layer 10 tagged Bullet deal damage; the bullet is disabled
+        // Only objects on the player bullet layer tagged Bullet deal damage; the bullet is disabled
         // before damage is applied so it cannot be counted twice.
-        if (other.gameObject.layer == 10 && other.CompareTag("Bullet"))
+        if (other.gameObject.layer == GameConfig.BULLET_LAYER && other.CompareTag("Bullet"))
         {
             if (HealthBar)
             {
@@ -139,7 +139,7 @@ public class Boss : MonoBehaviour {
                 Singleton<PoolManager>.Instance.GetFreeObject("PickupCoin", new Vector3(posX, posY, 0));
         }
         // The kill reward scales with level: 500 per level.
-        BattleManager.Instance.playerInfo.killScore += 500 * Level;
+        BattleManager.Instance.playerInfo.killScore += GameConfig.BONUS_KILL_BOSS * Level;
         this.gameObject.SetActive(false);
         EnemyGenerator.Instance.IsBossVisible = false;
     }

@@ -124,7 +124,7 @@ public class BossPlane : MonoBehaviour
     }
     protected void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer == 10 && other.CompareTag("Bullet"))
+        if (other.gameObject.layer == GameConfig.BULLET_LAYER && other.CompareTag("Bullet"))
         {
             if (HealthBar)
             {
@@ -155,7 +155,7 @@ public class BossPlane : MonoBehaviour
             else
                 Singleton<PoolManager>.Instance.GetFreeObject("PickupCoin", new Vector3(posX,posY,0));
         }
-        BattleManager.Instance.playerInfo.killScore += 500 * Level;
+        BattleManager.Instance.playerInfo.killScore += GameConfig.BONUS_KILL_BOSS * Level;
         // The parent holding the whole plane is disabled, because movement is applied to that
         // parent.
         transform.parent.gameObject.SetActive(false);

@@ -17,15 +17,15 @@ public class Bullet : MonoBehaviour
         switch(Direction)
         {
             case DirectionBullet.Up:
-                m_Rigidbody2D.velocity = Vector2.up *12f;
+                m_Rigidbody2D.velocity = Vector2.up * GameConfig.BULLET_SPEED;
                 break;
             case DirectionBullet.Left30:
                 // The side shots are not normalized, so their speed is about 13.4 (12 × √1.25),
                 // not 12.
-                m_Rigidbody2D.velocity = new Vector2(-0.5f,1f) *12f;
+                m_Rigidbody2D.velocity = new Vector2(-0.5f,1f) * GameConfig.BULLET_SPEED;
                 break;
             case DirectionBullet.Right30:
-                m_Rigidbody2D.velocity = new Vector2(0.5f, 1f) * 12f;
+                m_Rigidbody2D.velocity = new Vector2(0.5f, 1f) * GameConfig.BULLET_SPEED;
                 break;
         }
     }

@@ -58,9 +58,9 @@ public class Chopper : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        // Layer 10 holds player bullets. Damage applies only once a health bar is assigned, and
+        // Only player bullets hurt. Damage applies only once a health bar is assigned, and
         // the collider must have a Bullet component.
-        if (other.gameObject.layer == 10 && HealthBar_Script)
+        if (other.gameObject.layer == GameConfig.BULLET_LAYER && HealthBar_Script)
         {
             int damage = GetDamge(other.GetComponent<Bullet>().Direction);
             ReceiveDamage(damage);
@@ -89,16 +89,16 @@ public class Chopper : MonoBehaviour
         // Drop weights, indexed by PickUpType value; the total is 97, so a Coin comes up about 82%
         // of the time.
         m_SpawnWithRatio = new float[10];
-        m_SpawnWithRatio[0] = 80.0f;  //Coin
-        m_SpawnWithRatio[1] = 5.0f;	//Coin10
-        m_SpawnWithRatio[2] = 3.0f;   //Magnet
-        m_SpawnWithRatio[3] = 1.0f;   //x2
-        m_SpawnWithRatio[4] = 1.0f;   //x3
-        m_SpawnWithRatio[5] = 1.0f;   //x4
-        m_SpawnWithRatio[6] = 1.0f;   //x5
-        m_SpawnWithRatio[7] = 2.0f;   //Health
-        m_SpawnWithRatio[8] = 1.0f;   //Immortal
-        m_SpawnWithRatio[9] = 2.0f;	//Double Shoot	
+        m_SpawnWithRatio[0] = GameConfig.RATIO_SPAWN_ITEM_COIN;  //Coin
+        m_SpawnWithRatio[1] = GameConfig.RATIO_SPAWN_ITEM_GOLD;	//Coin10
+        m_SpawnWithRatio[2] = GameConfig.RATIO_SPAWN_ITEM_MAGNET;   //Magnet
+        m_SpawnWithRatio[3] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X2;   //x2
+        m_SpawnWithRatio[4] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X3;   //x3
+        m_SpawnWithRatio[5] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X4;   //x4
+        m_SpawnWithRatio[6] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X5;   //x5
+        m_SpawnWithRatio[7] = GameConfig.RATIO_SPAWN_ITEM_REPAIRHEALTH;   //Health
+        m_SpawnWithRatio[8] = GameConfig.RATIO_SPAWN_ITEM_IMMORTAL;   //Immortal
+        m_SpawnWithRatio[9] = GameConfig.RATIO_SPAWN_ITEM_DOUBLESHOOT;	//Double Shoot	
     }
 
     protected string GetNamePickUp(PickUpType type)
@@ -213,7 +213,7 @@ public class Chopper : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so an armored truck drops 3 to 6
         // pickups and everything else drops one.
-        int num = Type == EnemyType.ArmoredTruck ? Random.Range(3, 7) : 1;
+        int num = Type == EnemyType.ArmoredTruck ? Random.Range(GameConfig.ARMORDTRUCK_MIN, GameConfig.ARMORDTRUCK_MAX) : 1;
         for (int i = 0; i < num; i++)
         {
             var pickupType = (PickUpType)RandomPickUpWithRatio();

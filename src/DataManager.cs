@@ -47,7 +47,7 @@ public class DataManager : Singleton<DataManager> {
     /// </summary>
     public UpgradeInfo GetUpgradeInfoValue(string key, int level)
     {
-        if (level <= 0 || level > 10) return null;
+        if (level <= 0 || level > GameConfig.MAX_LEVEL) return null;
 
         if (m_DicUpgradeInfo != null)
         {
@@ -164,7 +164,7 @@ public class DataManager : Singleton<DataManager> {
     /// </summary>
     public UpgradeItemInfo GetObjectUpgradeItem(string key, int level)
     {
-        if (level <= 0 || level > 10) return null;
+        if (level <= 0 || level > GameConfig.MAX_LEVEL) return null;
 
         if (m_DicUpgradeItemInfo != null)
         {
@@ -186,7 +186,7 @@ public class DataManager : Singleton<DataManager> {
     /// </summary>
     public EnemyInfo GetEnemyInfoValue(string key, int level)
     {
-        if (level <= 0 || level > 10) return null;
+        if (level <= 0 || level > GameConfig.MAX_LEVEL) return null;
 
         if (m_DicEnemiesInfo != null)
         {

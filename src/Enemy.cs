@@ -28,16 +28,16 @@ public class Enemy : MonoBehaviour
     {
         // Weights are indexed by PickUpType value and total 97.
         m_SpawnWithRatio = new float[10];
-        m_SpawnWithRatio[0] = 80.0f;  //Coin
-        m_SpawnWithRatio[1] = 5.0f;	//Coin10
-        m_SpawnWithRatio[2] = 3.0f;   //Magnet
-        m_SpawnWithRatio[3] = 1.0f;   //x2
-        m_SpawnWithRatio[4] = 1.0f;   //x3
-        m_SpawnWithRatio[5] = 1.0f;   //x4
-        m_SpawnWithRatio[6] = 1.0f;   //x5
-        m_SpawnWithRatio[7] = 2.0f;   //Health
-        m_SpawnWithRatio[8] = 1.0f;   //Immortal
-        m_SpawnWithRatio[9] = 2.0f;	//Double Shoot	
+        m_SpawnWithRatio[0] = GameConfig.RATIO_SPAWN_ITEM_COIN;  //Coin
+        m_SpawnWithRatio[1] = GameConfig.RATIO_SPAWN_ITEM_GOLD;	//Coin10
+        m_SpawnWithRatio[2] = GameConfig.RATIO_SPAWN_ITEM_MAGNET;   //Magnet
+        m_SpawnWithRatio[3] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X2;   //x2
+        m_SpawnWithRatio[4] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X3;   //x3
+        m_SpawnWithRatio[5] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X4;   //x4
+        m_SpawnWithRatio[6] = GameConfig.RATIO_SPAWN_ITEM_SCORE_X5;   //x5
+        m_SpawnWithRatio[7] = GameConfig.RATIO_SPAWN_ITEM_REPAIRHEALTH;   //Health
+        m_SpawnWithRatio[8] = GameConfig.RATIO_SPAWN_ITEM_IMMORTAL;   //Immortal
+        m_SpawnWithRatio[9] = GameConfig.RATIO_SPAWN_ITEM_DOUBLESHOOT;	//Double Shoot	
     }
 
     public float RandomPickUpWithRatio()
@@ -91,7 +91,7 @@ public class Enemy : MonoBehaviour
         if(((PlayerController.Instance != null) == true) && PlayerController.Instance.IsImmortalMode() == true)
         {
             // In immortal mode the enemy rushes down at 20 units per second.
-            Speed = 1f; Speed *= 20f;
+            Speed = GameConfig.ENEMY_BOOST_SPEED;
         }
         // SetSpeed must run after OnEnable has cached the Rigidbody2D.
         SetSpeed(Speed);
@@ -126,7 +126,7 @@ public class Enemy : MonoBehaviour
     public void IncreaseSpeed()
     {
         // The velocity is set without SetSpeed, so SpeedBefor keeps the speed to go back to.
-        Speed = 1f; Speed *= 20f;
+        Speed = GameConfig.ENEMY_BOOST_SPEED;
         m_Rigidbody2D.velocity = (Vector2.down) * Speed;
     }
 
@@ -165,8 +165,8 @@ public class Enemy : MonoBehaviour
 
     protected void OnTriggerEnter2D(Collider2D other)
     {
-        // Layer 10 is the player bullet layer, and the collider must carry a Bullet component.
-        if(other.gameObject.layer == 10 && m_HealthBar)
+        // The collider must be on the player bullet layer and carry a Bullet component.
+        if(other.gameObject.layer == GameConfig.BULLET_LAYER && m_HealthBar)
         {
             int damage = GetDamge(other.GetComponent<Bullet>().Direction);
             ReceiveDamage(damage);
@@ -193,9 +193,9 @@ public class Enemy : MonoBehaviour
 
     protected void OnCollisionEnter2D(Collision2D other)
     {
-        // Layer 8 is the player. A head-on hit, with the player's y inside the enemy's height,
+        // A head-on hit from the player, with the player's y inside the enemy's height,
         // kills the enemy; a glancing hit does 100 damage and pushes the enemy up slowly.
-        if (other.gameObject.layer == 8)
+        if (other.gameObject.layer == GameConfig.PLAYER_LAYER)
         {
             PlayerController.Instance.isCollisionEnemy = true;
 
@@ -210,7 +210,7 @@ public class Enemy : MonoBehaviour
                 ReceiveDamage(100);
                 // The object may already be despawned by the 100 damage, but the upward nudge
                 // still runs.
-                m_Rigidbody2D.velocity = new Vector2(0, 0.7f);
+                m_Rigidbody2D.velocity = new Vector2(0, GameConfig.ENEMY_ADDFORCE_Y);
             }
             // The player is hurt in both cases; speed is restored 2 s later.
             PlayerController.Instance.DamageHurt(m_Damage);
@@ -364,7 +364,7 @@ public class Enemy : MonoBehaviour
     public void InitPickups()
     {
         // Armored trucks drop 3 to 6 pickups, since the upper bound is excluded.
-        int num = Type == EnemyType.ArmoredTruck ? UnityEngine.Random.Range(3, 7) : 1;
+        int num = Type == EnemyType.ArmoredTruck ? UnityEngine.Random.Range(GameConfig.ARMORDTRUCK_MIN, GameConfig.ARMORDTRUCK_MAX) : 1;
         for (int i = 0; i< num; i++)
         {
             var pickupType = (PickUpType)RandomPickUpWithRatio();

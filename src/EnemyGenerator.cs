@@ -220,9 +220,9 @@ public class EnemyGenerator : MonoBehaviour
         m_CurrBossLevel++;
         // With the cap, the level passed to Init is at most 11. Once capped, every later boss is
         // level 11, which is odd, so it is the tank boss.
-        if (m_CurrBossLevel > 10)
+        if (m_CurrBossLevel > GameConfig.MAX_BOSS)
         {
-            m_CurrBossLevel = 10;
+            m_CurrBossLevel = GameConfig.MAX_BOSS;
         }
     }
 

@@ -18,7 +18,7 @@ public class GameConfig
     public static int 
         DistanceShowBoss = 1500;
     public const int
-        SCORE_PER_SECOUND = 8;
+        SCORE_PER_SECOND = 8;
 
     public const float
         ENEMY_BOOST_SPEED   = 20f,

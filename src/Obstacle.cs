@@ -24,7 +24,7 @@ public class Obstacle : MonoBehaviour
 
     void OnEnable()
     {
-        Speed = 8;
+        Speed = GameConfig.SPEED_HAZARD_DEFAULT;
         SpeedTemp = Speed;
         BoxCollider2D collider = this.GetComponent<BoxCollider2D>();
         // Collider height in world units scaled by ten, e.g. a 0.5 tall box gives 5.
@@ -111,7 +111,7 @@ public class Obstacle : MonoBehaviour
 
     public void IncreaseSpeed()
     {
-        Speed = 8;
+        Speed = GameConfig.SPEED_HAZARD_DEFAULT;
     }
 
     public void DecreaseSpeed()

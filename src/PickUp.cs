@@ -6,9 +6,9 @@ public class PickUp : MonoBehaviour {
     private float m_Speed = 10f;
 
     void OnCollisionEnter2D(Collision2D other) {
-        // Layer 8 is handled in both the collision and trigger callbacks, so pickup works
+        // The player layer is handled in both the collision and trigger callbacks, so pickup works
         // whichever collider type is set.
-        if (other.gameObject.layer == 8) {
+        if (other.gameObject.layer == GameConfig.PLAYER_LAYER) {
             SFXType();
             gameObject.SetActive(false);
         }
@@ -16,7 +16,7 @@ public class PickUp : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D other)
     {
-        if (other.gameObject.layer == 8) {
+        if (other.gameObject.layer == GameConfig.PLAYER_LAYER) {
             SFXType();
             gameObject.SetActive(false);
         }
@@ -25,7 +25,7 @@ public class PickUp : MonoBehaviour {
     // spawn in battle-manager
     void OnEnable() {
         m_Rigidbody2D = GetComponent<Rigidbody2D>();
-        m_Rigidbody2D.velocity = Vector2.down * 8;
+        m_Rigidbody2D.velocity = Vector2.down * GameConfig.PICKUP_SPEED;
         int random_x = UnityEngine.Random.Range(0, 2) != 1 ? -1 : 1;
         float new_factor = 1f;
         if (PlayerController.Instance != null && PlayerController.Instance.IsImmortalMode())

@@ -154,7 +154,7 @@ public class PickupUpgrade : MonoBehaviour
     {
         BtUpgrade.gameObject.SetActive(false);
         // Level 10 is the cap, so the button hides, but its price text is still written.
-        if (m_LevelItem_Current == 10)
+        if (m_LevelItem_Current == GameConfig.MAX_LEVEL)
         {
             BtUpgrade.gameObject.SetActive(false);
         }
@@ -167,7 +167,7 @@ public class PickupUpgrade : MonoBehaviour
 
     public void Event_Button_Upgrade()
     {
-        if (BattleManager.Instance.playerInfo.levelItems[ItemCurrent] >= 10)
+        if (BattleManager.Instance.playerInfo.levelItems[ItemCurrent] >= GameConfig.MAX_LEVEL)
         {
             return;
         }

@@ -230,7 +230,7 @@ public class PlayerController : MonoBehaviour
         InitLimitMove();
 
         m_CurrentPercentHealth = 1f;
-        m_CurrentTime = 0.1f;
+        m_CurrentTime = GameConfig.BULLET_TIME_TO_SHOOT;
 
         // Movement follows a single pointer; a second finger would make Input.mousePosition jump.
         Input.multiTouchEnabled = false;
@@ -323,7 +323,7 @@ public class PlayerController : MonoBehaviour
         {
             // This gives 8 points per second, doubled to 16 while the boost sets m_Immortal to 2.
             // The same amount feeds the boss counter.
-            scorePlus = Time.deltaTime * 8f * m_Immortal;
+            scorePlus = Time.deltaTime * GameConfig.SCORE_PER_SECOND * m_Immortal;
             EnemyGenerator.Instance.BossScoreCount += scorePlus;
         }
 
@@ -577,9 +577,9 @@ public class PlayerController : MonoBehaviour
     private void OnCollisionEnter2D(Collision2D other)
     {
 
-        // Layer 11 holds pick-ups. They arrive here while the car's collider is solid; during the
+        // Pick-ups arrive here while the car's collider is solid; during the
         // boost the collider is a trigger, so they arrive through OnTriggerEnter2D instead.
-        if (other.gameObject.layer == 11)
+        if (other.gameObject.layer == GameConfig.PICKUP_LAYER)
         {
             PickUpType type = other.gameObject.GetComponent<PickUp>().Type;
             ProcessReceivePickUp(type);
@@ -612,7 +612,7 @@ public class PlayerController : MonoBehaviour
                 other.GetComponent<Enemy>().Destroy();
             }
 
-            if (other.gameObject.layer == 11)
+            if (other.gameObject.layer == GameConfig.PICKUP_LAYER)
             {
                 PickUpType type = other.gameObject.GetComponent<PickUp>().Type;
                 ProcessReceivePickUp(type);
@@ -630,7 +630,7 @@ public class PlayerController : MonoBehaviour
 
             // This fires a volley every 0.1 s while the finger is down. OnPointerDown zeroes the
             // timer so the first volley fires at once.
-            m_CurrentTime = 0.1f;
+            m_CurrentTime = GameConfig.BULLET_TIME_TO_SHOOT;
             Vector2 centerMain = new Vector2(m_Transform.position.x, m_Transform.position.y + m_HalfSizePlayer.y);
             Vector2 leftMain = new Vector2(m_Transform.position.x - m_HalfSizePlayer.x, m_Transform.position.y);
             Vector2 rightMain = new Vector2(m_Transform.position.x + m_HalfSizePlayer.x, m_Transform.position.y);
@@ -1005,14 +1005,14 @@ public class PlayerController : MonoBehaviour
     {
         // A distance of 0 also passes every modulo check; that happens only if the rounded score
         // changes back to 0.
-        if (m_CurrentDistance % 300 == 0)
+        if (m_CurrentDistance % GameConfig.DISTANCE_PLUS_ROCKET == 0)
         {
             EnemyGenerator.Instance.PlusNumberRocket();
         }
     }
     private void CheckDistancePlusHazard()
     {
-        if (m_CurrentDistance % 250 == 0)
+        if (m_CurrentDistance % GameConfig.DISTANCE_PLUS_HAZARD == 0)
         {
             EnemyGenerator.Instance.PlusNumberHazard();
         }
@@ -1020,7 +1020,7 @@ public class PlayerController : MonoBehaviour
 
     private void CheckDistancePlusSpeedGame()
     {
-        if (m_CurrentDistance % 200 == 0)
+        if (m_CurrentDistance % GameConfig.DISTANCE_PLUS_SPEEDGAME == 0)
         {
             BattleManager.Instance.SetSpeedLevelGame();
         }

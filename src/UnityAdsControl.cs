@@ -67,8 +67,8 @@ public class UnityAdsControl : MonoBehaviour {
         NotifyInfo notifi = MainMenu.Instance.PanelNotifyInfo.transform.GetChild (0).GetComponent<NotifyInfo> ();
         switch (result) {
             case ShowResult.Finished:
-                BattleManager.Instance.playerInfo.AddCoin (100, true);
-                notifi.SetInfo ("Congratulation!", 100, "Recieved", false, true);
+                BattleManager.Instance.playerInfo.AddCoin (GameConfig.VIDEO_BONUS, true);
+                notifi.SetInfo ("Congratulation!", GameConfig.VIDEO_BONUS, "Recieved", false, true);
                 break;
             case ShowResult.Skipped:
                 Debug.Log ("Ad skipped. Son, I am dissapointed in you");

@@ -244,7 +244,7 @@ public class Upgrade : MonoBehaviour
 
         if (BuyButton != null)
         {
-            if (Level >= 10)
+            if (Level >= GameConfig.MAX_LEVEL)
             {
                 BuyButton.enabled = false;
             }
@@ -261,7 +261,7 @@ public class Upgrade : MonoBehaviour
             PlaySoundClick();
             return;
         }
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] < GameConfig.MAX_LEVEL)
         {
             // The level is raised and saved before the coins are deducted and saved. Both are
             // persisted on every successful buy.
@@ -282,7 +282,7 @@ public class Upgrade : MonoBehaviour
             PlaySoundClick();
             return;
         }
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] < GameConfig.MAX_LEVEL)
         {
             BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor]++;
             // The save key is "ArmorWeapon", while the data lookup uses "Armor". Changing either
@@ -302,7 +302,7 @@ public class Upgrade : MonoBehaviour
             PlaySoundClick();
             return;
         }
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] < GameConfig.MAX_LEVEL)
         {
             BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side]++;
             Profile.Instance.Save("SideWeapon", BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side]);
@@ -317,7 +317,7 @@ public class Upgrade : MonoBehaviour
     /// </summary>
     void BuyTurret()
     {
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret] < GameConfig.MAX_LEVEL)
         {
             BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret]++;
             Profile.Instance.Save("TurretWeapon", BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret]);
@@ -330,7 +330,7 @@ public class Upgrade : MonoBehaviour
     public void BtnMainWeapon()
     {
         PlaySoundClick();
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] < GameConfig.MAX_LEVEL)
         {
             m_UpgradeType = WeaponEnum.Main;
 
@@ -341,7 +341,7 @@ public class Upgrade : MonoBehaviour
 	public void BtnArmor()
     {
         PlaySoundClick();
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] < GameConfig.MAX_LEVEL)
         {
             m_UpgradeType = WeaponEnum.Armor;
 
@@ -353,7 +353,7 @@ public class Upgrade : MonoBehaviour
 	public void BtnSideWeapon()
     {
         PlaySoundClick();
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] < GameConfig.MAX_LEVEL)
         {
             m_UpgradeType = WeaponEnum.Side;
 
@@ -370,7 +370,7 @@ public class Upgrade : MonoBehaviour
     public void BtnTurrets()
     {
         PlaySoundClick();
-        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret] < 10)
+        if (BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Turret] < GameConfig.MAX_LEVEL)
         {
             m_UpgradeType = WeaponEnum.Turret;
 
