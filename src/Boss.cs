@@ -62,7 +62,7 @@ public class Boss : MonoBehaviour {
             if (HealthBar)
             {
                 other.gameObject.SetActive(false);
-                int damage = GetDamge(other.GetComponent<Bullet>().Direction);
+                int damage = GetDamage(other.GetComponent<Bullet>().Direction);
                 ReceiveDamage(damage);
             }
         }
@@ -94,19 +94,19 @@ public class Boss : MonoBehaviour {
     /// Damage is read from the player's current weapon upgrade by bullet direction; any other
     /// direction, or a side weapon with no entry, deals 0.
     /// </summary>
-    protected int GetDamge(DirectionBullet direction)
+    protected int GetDamage(DirectionBullet direction)
     {
         switch (direction)
         {
             case DirectionBullet.Up:
-                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damge;
+                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damage;
             case DirectionBullet.Left30:
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
             case DirectionBullet.Right30:
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
         }
         return 0;

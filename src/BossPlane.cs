@@ -27,10 +27,10 @@ public class BossPlane : MonoBehaviour
         // initialised with its level only the first time.
         m_ParentObject = transform.parent.gameObject;
         Init(EnemyGenerator.Instance.m_CurrBossLevel);
-        // On the first activation OnEnable has already started MoveFirt; it is stopped so that only
+        // On the first activation OnEnable has already started MoveFirst; it is stopped so that only
         // one entry coroutine moves the parent.
         StopAllCoroutines();
-        StartCoroutine(MoveFirt());
+        StartCoroutine(MoveFirst());
     }
     void OnEnable()
     {
@@ -39,7 +39,7 @@ public class BossPlane : MonoBehaviour
         Shadow.transform.localPosition = new Vector3(0.33f, -1.68f, 0f);
         mMove = false;
         m_IsDie = false;
-        StartCoroutine(MoveFirt());
+        StartCoroutine(MoveFirst());
     }
     void Update()
     {
@@ -105,19 +105,19 @@ public class BossPlane : MonoBehaviour
         Destroy();
     }
 
-    protected int GetDamge(DirectionBullet direction)
+    protected int GetDamage(DirectionBullet direction)
     {
         switch (direction)
         {
             case DirectionBullet.Up:
-                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damge;
+                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damage;
             case DirectionBullet.Left30:
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
             case DirectionBullet.Right30:
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
         }
         return 0;
@@ -129,7 +129,7 @@ public class BossPlane : MonoBehaviour
             if (HealthBar)
             {
                 other.gameObject.SetActive(false);
-                int damage = GetDamge(other.GetComponent<Bullet>().Direction);
+                int damage = GetDamage(other.GetComponent<Bullet>().Direction);
                 ReceiveDamage(damage);
             }
         }
@@ -190,7 +190,7 @@ public class BossPlane : MonoBehaviour
         }
              
     }
-    IEnumerator MoveFirt()
+    IEnumerator MoveFirst()
     {
         m_ParentObject = transform.parent.gameObject;
         // This relies on MoveTowards landing exactly on the target, which it does once the

@@ -42,20 +42,20 @@ public class BossPlaneGunShip : MonoBehaviour
     private void Shoot()
     {
         PlaySoundFxFire();
-        Vector3 Direction = PlayerController.Instance.GetPosition() - transform.position;
-        Quaternion realDirection = Quaternion.LookRotation(Direction, Vector3.forward);
+        Vector3 direction = PlayerController.Instance.GetPosition() - transform.position;
+        Quaternion realDirection = Quaternion.LookRotation(direction, Vector3.forward);
         realDirection.x = 0;
         realDirection.y = 0;
         GameObject projectile = Singleton<PoolManager>.Instance.GetFreeObject("PlaneBullet", ShootPosition.position);
-        TankBullet m_BulletScript = projectile.GetComponent<TankBullet>();
-        m_BulletScript.Speed = 8;
+        TankBullet bulletScript = projectile.GetComponent<TankBullet>();
+        bulletScript.Speed = 8;
         // tempLevel is capped at 5 but not used afterwards.
         int tempLevel = EnemyGenerator.Instance.m_CurrBossLevel;
         if(tempLevel >= 5)
         {
             tempLevel = 5;
         }
-        m_BulletScript.Shoot(realDirection, Direction.normalized);
+        bulletScript.Shoot(realDirection, direction.normalized);
     }
     private void ShootRocketRight()
     {
@@ -89,16 +89,16 @@ public class BossPlaneGunShip : MonoBehaviour
     {
         // The upper bound is exclusive, so values run 1 to 4 and each of the four sounds has a 25%
         // chance.
-        int num = UnityEngine.Random.Range(1, 5);
-        if (num == 1)
+        int sound = UnityEngine.Random.Range(1, 5);
+        if (sound == 1)
         {
             Singleton<SoundManager>.Instance.PlayOnShoot(SoundType.CanonBoss);
         }
-        else if (num == 2)
+        else if (sound == 2)
         {
             Singleton<SoundManager>.Instance.PlayOnShoot(SoundType.Machinegun1);
         }
-        else if (num == 3)
+        else if (sound == 3)
         {
             Singleton<SoundManager>.Instance.PlayOnShoot(SoundType.Machinegun2);
         }

@@ -12,7 +12,7 @@ public class Chopper : MonoBehaviour
     public GameObject BodyShadow;
     public float Speed { get; set; }
 
-    private float SpeedBefor;
+    private float m_SpeedBefore;
     private Rigidbody2D m_Rigidbody2D;
 
 
@@ -62,22 +62,22 @@ public class Chopper : MonoBehaviour
         // the collider must have a Bullet component.
         if (other.gameObject.layer == GameConfig.BULLET_LAYER && HealthBar_Script)
         {
-            int damage = GetDamge(other.GetComponent<Bullet>().Direction);
+            int damage = GetDamage(other.GetComponent<Bullet>().Direction);
             ReceiveDamage(damage);
         }
     }
 
-    int GetDamge(DirectionBullet direction)
+    int GetDamage(DirectionBullet direction)
     {
         switch (direction)
         {
             case DirectionBullet.Up:
-                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damge;
+                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damage;
             case DirectionBullet.Left30:
             case DirectionBullet.Right30:
                 // The side weapon may have no upgrade info; its shots then do 0 damage.
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
         }
 
@@ -213,8 +213,8 @@ public class Chopper : MonoBehaviour
     {
         // Random.Range with ints excludes the upper bound, so an armored truck drops 3 to 6
         // pickups and everything else drops one.
-        int num = Type == EnemyType.ArmoredTruck ? Random.Range(GameConfig.ARMORDTRUCK_MIN, GameConfig.ARMORDTRUCK_MAX) : 1;
-        for (int i = 0; i < num; i++)
+        int dropCount = Type == EnemyType.ArmoredTruck ? Random.Range(GameConfig.ARMORED_TRUCK_MIN, GameConfig.ARMORED_TRUCK_MAX) : 1;
+        for (int i = 0; i < dropCount; i++)
         {
             var pickupType = (PickUpType)RandomPickUpWithRatio();
             string name = GetNamePickUp(pickupType);
@@ -224,16 +224,16 @@ public class Chopper : MonoBehaviour
 
     public float RandomPickUpWithRatio()
     {
-        float num = 0.0f;
+        float totalWeight = 0.0f;
         // Weights are truncated to int for the total, so fractional weights would shift the odds.
-        foreach (float skill in m_SpawnWithRatio)
+        foreach (float weight in m_SpawnWithRatio)
         {
-            int converValue = (int)skill;
-            num += converValue;
+            int wholeWeight = (int)weight;
+            totalWeight += wholeWeight;
         }
         // Walks the weights, subtracting each, until the roll falls inside one; the last index is
         // the fallback.
-        float randomNumber = Random.value * num;
+        float randomNumber = Random.value * totalWeight;
 
         for (int i = 0; i < m_SpawnWithRatio.Length; i++)
         {

@@ -11,7 +11,7 @@ public class UpgradeInfo
     public string Name {get;set;}
     public string Description {get;set;}
     public int Level {get;set;}
-    public int Damge {get;set;}
+    public int Damage {get;set;}
     public int UpgradeCoin {get;set;}
 }
 
@@ -101,7 +101,7 @@ public class DataManager : Singleton<DataManager> {
                     // Levels are stored in file order; the Level field is copied but never used
                     // for indexing, so Data rows must be listed from level 1 upward.
                     u_Info.Level = (int)o_Data[j].GetField("Level").i;
-                    u_Info.Damge = (int)o_Data[j].GetField("Damge").i;
+                    u_Info.Damage = (int)o_Data[j].GetField("Damge").i;
                     u_Info.UpgradeCoin = (int)o_Data[j].GetField("UpgradeCoin").i;
 
                     lstUpgrade.Add(u_Info);

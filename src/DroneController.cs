@@ -12,11 +12,11 @@ public class DroneController : MonoBehaviour
     private Vector2 m_Position_Limit_Left;
     private Vector2 m_Position_Limit_Right;
 
-    bool m_Flag;
+    bool m_IsAtLimit;
 	// Use this for initialization
 	void Start ()
     {
-        m_Flag = false;
+        m_IsAtLimit = false;
         float limitLeft = PlayerController.Instance.GetLimitLeft();
         m_Position_Limit_Left = Camera.main.ScreenToWorldPoint(new Vector2(limitLeft, 0f));
         // Limit sits 0.72 world units inside the left edge of the player's allowed range.
@@ -35,14 +35,14 @@ public class DroneController : MonoBehaviour
         if (transform.position == Player_Pos_Left.transform.position)
             return;
 
-        if (m_Flag == false)
+        if (m_IsAtLimit == false)
         {
             Vector3 pos = transform.position;
             if(pos.x <= m_Position_Limit_Left.x)
             {
                 transform.position = new Vector3(m_Position_Limit_Left.x, transform.position.y, 0);
                 // The drone stays clamped until the player's x goes above -1.07.
-                m_Flag = true;
+                m_IsAtLimit = true;
                 return;
             }
         }
@@ -50,11 +50,11 @@ public class DroneController : MonoBehaviour
         {
             if(Player.transform.position.x > -1.07f)
             {
-                m_Flag = false;
+                m_IsAtLimit = false;
             }
         }
 
-        if (m_Flag == true)
+        if (m_IsAtLimit == true)
             return;
 
         // Moves at 10 world units per second toward the slot.

@@ -10,7 +10,7 @@ public class Enemy : MonoBehaviour
     public int Score;
     public float Speed { get; set; }
 
-    private float SpeedBefor;
+    private float m_SpeedBefore;
 
     protected Rigidbody2D m_Rigidbody2D;
     protected HealthBar m_HealthBar;
@@ -42,14 +42,14 @@ public class Enemy : MonoBehaviour
 
     public float RandomPickUpWithRatio()
     {
-        float num = 0.0f;
-        foreach (float skill in m_SpawnWithRatio)
+        float totalWeight = 0.0f;
+        foreach (float weight in m_SpawnWithRatio)
         {
             // Truncated to int for the total, so keep the weights whole numbers.
-            int converValue = (int)skill;
-            num += converValue;
+            int wholeWeight = (int)weight;
+            totalWeight += wholeWeight;
         }
-        float randomNumber = Random.value * num;
+        float randomNumber = Random.value * totalWeight;
 
         for (int i = 0; i < m_SpawnWithRatio.Length; i++)
         {
@@ -113,7 +113,7 @@ public class Enemy : MonoBehaviour
     {
         Speed = speed;
         // The last speed set is kept, so DecreaseSpeed can go back to it after IncreaseSpeed.
-        SpeedBefor = Speed;
+        m_SpeedBefore = Speed;
         m_Rigidbody2D.velocity = (Vector2.down) * Speed;
     }
 
@@ -125,14 +125,14 @@ public class Enemy : MonoBehaviour
 
     public void IncreaseSpeed()
     {
-        // The velocity is set without SetSpeed, so SpeedBefor keeps the speed to go back to.
+        // The velocity is set without SetSpeed, so m_SpeedBefore keeps the speed to go back to.
         Speed = GameConfig.ENEMY_BOOST_SPEED;
         m_Rigidbody2D.velocity = (Vector2.down) * Speed;
     }
 
     public void DecreaseSpeed()
     {
-        Speed = SpeedBefor;
+        Speed = m_SpeedBefore;
         SetSpeed(Speed);
     }
 
@@ -147,16 +147,16 @@ public class Enemy : MonoBehaviour
         m_HealthBar.SetCurrentPercent(1.0f);
     }
 
-    protected int GetDamge(DirectionBullet direction)
+    protected int GetDamage(DirectionBullet direction)
     {
         switch (direction)
         {
             case DirectionBullet.Up:
-                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damge;
+                return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Main].Damage;
             case DirectionBullet.Left30:
             case DirectionBullet.Right30:
                 if (BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side] != null)
-                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damge;
+                    return BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Side].Damage;
                 break;
         }
 
@@ -168,7 +168,7 @@ public class Enemy : MonoBehaviour
         // The collider must be on the player bullet layer and carry a Bullet component.
         if(other.gameObject.layer == GameConfig.BULLET_LAYER && m_HealthBar)
         {
-            int damage = GetDamge(other.GetComponent<Bullet>().Direction);
+            int damage = GetDamage(other.GetComponent<Bullet>().Direction);
             ReceiveDamage(damage);
         }
     }
@@ -364,8 +364,8 @@ public class Enemy : MonoBehaviour
     public void InitPickups()
     {
         // Armored trucks drop 3 to 6 pickups, since the upper bound is excluded.
-        int num = Type == EnemyType.ArmoredTruck ? UnityEngine.Random.Range(GameConfig.ARMORDTRUCK_MIN, GameConfig.ARMORDTRUCK_MAX) : 1;
-        for (int i = 0; i< num; i++)
+        int dropCount = Type == EnemyType.ArmoredTruck ? UnityEngine.Random.Range(GameConfig.ARMORED_TRUCK_MIN, GameConfig.ARMORED_TRUCK_MAX) : 1;
+        for (int i = 0; i < dropCount; i++)
         {
             var pickupType = (PickUpType)RandomPickUpWithRatio();
             string name = GetNamePickUp(pickupType);
@@ -388,8 +388,8 @@ public class Enemy : MonoBehaviour
 
         // Screen point (0,0) is the bottom-left corner, so this gives the bottom edge in world
         // space.
-        Vector2 Position_Limit_Screen_Bottom = Camera.main.ScreenToWorldPoint(Vector2.zero);
-        if (transform.position.y <= Position_Limit_Screen_Bottom.y)
+        Vector2 screenBottom = Camera.main.ScreenToWorldPoint(Vector2.zero);
+        if (transform.position.y <= screenBottom.y)
         {
             // Enemies past the bottom edge are sent down quickly, at 7 plus the global bonus, to
             // leave the screen.

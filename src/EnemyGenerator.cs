@@ -479,15 +479,15 @@ public class EnemyGenerator : MonoBehaviour
         var rand_four_lane = UnityEngine.Random.Range(0, 2);
         if (rand_four_lane > 0)
         {
-            SpawnHarzards4Lane(SpawnPosRevese);
+            SpawnHazards4Lane(SpawnPosRevese);
         }
         else
         {
-            SpawnHarzards4Lane(SpawnPos);
+            SpawnHazards4Lane(SpawnPos);
         }
     }
 
-    void SpawnHarzards4Lane(List<GameObject> spawnPos)
+    void SpawnHazards4Lane(List<GameObject> spawnPos)
     {
         var rand_sub = UnityEngine.Random.Range(0, 2);
         // Count - 1 skips the last entry. Unless all start together, each position waits 0.25 s
@@ -582,9 +582,9 @@ public class EnemyGenerator : MonoBehaviour
         for (int i = 0; i < count; i++)
         {
             int RandIndex = Random.Range(0, ArrPos.Count);
-            int m_Index = ArrPos[RandIndex];
+            int laneIndex = ArrPos[RandIndex];
             ArrPos.Remove(ArrPos[RandIndex]);
-            Pos.Add(SpawnPos[m_Index]);
+            Pos.Add(SpawnPos[laneIndex]);
         }
         return Pos;
     }
@@ -661,10 +661,10 @@ public class EnemyGenerator : MonoBehaviour
         var ListPos = GetRandomPos(count);
         for (int i = 0; i < count; i++)
         {
-            var type = ListPos[i].transform.position;
+            var lanePosition = ListPos[i].transform.position;
             float randY = UnityEngine.Random.Range(-1.0f, 1.0f);
             Vector3 posXYZ = new Vector3(0, randY, 0);
-            posXYZ += type;
+            posXYZ += lanePosition;
             // The integer range picks from the first StyleEnemy entries of EnemiesName.
             string NameEnemies = EnemiesName[UnityEngine.Random.Range(0, StyleEnemy)].name;
             // Only the first enemy of a special wave is replaced.
@@ -791,7 +791,7 @@ public class EnemyGenerator : MonoBehaviour
         // vu no 
         foreach (GameObject explosion in m_Explosion)
         {
-            explosion.GetComponent<TimeToLive>().DecreaseEnemiesSpeed();
+            explosion.GetComponent<TimeToLive>().DecreaseSpeed();
         }
     }
 

@@ -25,7 +25,7 @@ public class GPGSManager : Singleton<GPGSManager>
         m_CounterInterstitial = 0;
     }
 
-    #region quancao
+    #region sign in
 
     public void SignIn()
     {
@@ -142,7 +142,7 @@ public class GPGSManager : Singleton<GPGSManager>
         }
     }
 
-    public void RandomIntersitital()
+    public void RandomInterstitial()
     {
         // Range(0, 20) returns 0..19; half of these are odd, so ShowInterstitial is called with
         // 50% chance and the one-in-three rule still applies.

@@ -82,7 +82,7 @@ public class GameConfig
     public const string EFFECT_BOOST            = "EffectBoost";
     public const string EFFECT_MAGNET           = "EffectMagnet";
     public const string EFFECT_SCORE_MULT       = "EffectScoreMult";
-    public const string EFFECT_AMOR             = "EffectAmor";
+    public const string EFFECT_ARMOR            = "EffectAmor";
     public const string IMMORTAL_EXPLOSION      = "ImmortalExplosion";
     public const string EXPLOSION_RED           = "ExplosionRed";
     public const string OBSTACLE_WARNING        = "Warning";
@@ -156,10 +156,10 @@ public class GameConfig
 
     //manage random armor truck
     public const int
-        ARMORDTRUCK_MIN = 3,
-        ARMORDTRUCK_MAX = 7;
+        ARMORED_TRUCK_MIN = 3,
+        ARMORED_TRUCK_MAX = 7;
 
-    //COFIG BULLET SPAWN
+    //CONFIG BULLET SPAWN
     public const int MAX_SPAWN_BULLET = 5;
 
     //CONFIG OBSTACLE SPAWN

@@ -99,17 +99,17 @@ public class GameHud : MonoBehaviour
     /// </summary>
     IEnumerator ShowHealthToUI()
     {
-        float Health_Ui = PlayerHealth.fillAmount;
-        float Health_Current = PlayerController.Instance.CurrentPercentHealth;
+        float barHealth = PlayerHealth.fillAmount;
+        float currentHealth = PlayerController.Instance.CurrentPercentHealth;
         // Example: bar at 0.8 and health at 0.5 gives ratio 0.3, three steps of 0.03 each.
-        float ratio = Mathf.Abs(Health_Current - Health_Ui);
-        int PhanTu = Health_Ui < Health_Current ? 1 : -1;
+        float ratio = Mathf.Abs(currentHealth - barHealth);
+        int direction = barHealth < currentHealth ? 1 : -1;
         // The step count and step size are both derived from ratio, so the loop alone does not
         // land on the target; the assignment after the loop snaps it there.
         for (int i = 0; i < ratio * 10; i++)
         {
             yield return StartCoroutine(WaitForRealSeconds(0.01f));
-            PlayerHealth.fillAmount += (ratio / 10) * PhanTu;
+            PlayerHealth.fillAmount += (ratio / 10) * direction;
         }
         PlayerHealth.fillAmount = PlayerController.Instance.CurrentPercentHealth;
     }

@@ -124,7 +124,7 @@ public class LeaderBoard : MonoBehaviour
                             // The top rows may come after the panel has opened.
                             onComplete = ShowMedal;
                         }
-                        StartCoroutine(WatingCreateUser(lstData, referencespawn, Lbcontent, onComplete));
+                        StartCoroutine(WaitingCreateUser(lstData, referencespawn, Lbcontent, onComplete));
                     });
 
             });
@@ -172,7 +172,7 @@ public class LeaderBoard : MonoBehaviour
     /// Waits a frame before each row to spread spawning across frames. onCompleted runs only after
     /// the last row.
     /// </summary>
-    IEnumerator WatingCreateUser(List<InfoUser> lstInfouser, GameObject referenceObj, GameObject parentContent, UnityEngine.Events.UnityAction onCompleted = null)
+    IEnumerator WaitingCreateUser(List<InfoUser> lstInfouser, GameObject referenceObj, GameObject parentContent, UnityEngine.Events.UnityAction onCompleted = null)
     {
         yield return new WaitForEndOfFrame();
         int count = lstInfouser.Count;
@@ -281,7 +281,7 @@ public class LeaderBoard : MonoBehaviour
                             AddUser(usersCenter[i], lstUserCenter, ref lstInfoUserTemp);
                         }
                         Debug.Log("lstInfoUserCenter " + lstInfoUserCenter.Count);
-                        StartCoroutine(WatingCreateUser(lstInfoUserTemp, ObjItem, Content, Show_Panel_LeaderBoard));
+                        StartCoroutine(WaitingCreateUser(lstInfoUserTemp, ObjItem, Content, Show_Panel_LeaderBoard));
                     });
             }
             else

@@ -26,24 +26,24 @@ public class PickUp : MonoBehaviour {
     void OnEnable() {
         m_Rigidbody2D = GetComponent<Rigidbody2D>();
         m_Rigidbody2D.velocity = Vector2.down * GameConfig.PICKUP_SPEED;
-        int random_x = UnityEngine.Random.Range(0, 2) != 1 ? -1 : 1;
-        float new_factor = 1f;
+        int directionX = UnityEngine.Random.Range(0, 2) != 1 ? -1 : 1;
+        float speedFactor = 1f;
         if (PlayerController.Instance != null && PlayerController.Instance.IsImmortalMode())
         {
-            new_factor *= 2.5f;
+            speedFactor *= 2.5f;
         }
         // The integer ranges give x of ±1 to 4 and y of 1 to 4 upward. Immortal mode multiplies
         // both by 2.5, so y can reach 10.
-        m_Rigidbody2D.velocity = new Vector2(random_x * UnityEngine.Random.Range(1, 5) * new_factor, new_factor * UnityEngine.Random.Range(1, 5));
+        m_Rigidbody2D.velocity = new Vector2(directionX * UnityEngine.Random.Range(1, 5) * speedFactor, speedFactor * UnityEngine.Random.Range(1, 5));
     }
 
     void Update() {
-        float d = Vector3.Distance(transform.position, PlayerController.Instance.transform.position);
+        float distance = Vector3.Distance(transform.position, PlayerController.Instance.transform.position);
         // The magnet only acts within 2.5 units of the player.
-        if (d > 2.5f) {
+        if (distance > 2.5f) {
             return;
         }
-        var check = PlayerController.Instance.IsUseMaget;
+        var check = PlayerController.Instance.IsUseMagnet;
         //kich hoat magnet
         if (check) {
             // Only coins are pulled in. Lerp with 10 × deltaTime covers a fraction of the

@@ -21,7 +21,7 @@ public class Plane : MonoBehaviour
     {
         // Int Random.Range excludes the upper bound, so every index is valid; an empty array
         // throws.
-        int itemppr = Random.Range(0, SprPlane.Length);
-        MySprite.sprite = SprPlane[itemppr];
+        int index = Random.Range(0, SprPlane.Length);
+        MySprite.sprite = SprPlane[index];
     }
 }

@@ -28,7 +28,7 @@ public class PlayerController : MonoBehaviour
 
     private Camera m_Camera;
 
-    public bool IsUseMaget
+    public bool IsUseMagnet
     {
         get;
         private set;
@@ -241,8 +241,8 @@ public class PlayerController : MonoBehaviour
 
         m_Height = m_Collider.bounds.size.y;
 
-        // The armor upgrade's Damge value is used as the maximum health.
-        m_Health = BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Armor].Damge;
+        // The armor upgrade's Damage value is used as the maximum health.
+        m_Health = BattleManager.Instance.playerInfo.upgradeWeaponsInfo[WeaponEnum.Armor].Damage;
         m_CurrentHealth = m_Health;
         m_IsDie = false;
 
@@ -478,7 +478,7 @@ public class PlayerController : MonoBehaviour
                 
                 GameObject effect = PoolManager.Instance.GetFreeObject("EffectMagnet", m_Transform.position);
                 m_CurrentTimeUseMagnet = TIME_MAGNET;
-                IsUseMaget = true;
+                IsUseMagnet = true;
                 effect.GetComponent<TimeToLive>().timeToLive = TIME_MAGNET;
                 effect.GetComponent<TimeToLive>().realTime = TIME_MAGNET;
                 // Parent the effect so it moves with the car.
@@ -723,14 +723,14 @@ public class PlayerController : MonoBehaviour
 
     private void UpdateUseMagnet()
     {
-        if (IsUseMaget)
+        if (IsUseMagnet)
         {
             m_CurrentTimeUseMagnet -= Time.deltaTime;
             if (m_CurrentTimeUseMagnet <= 0)
             {
                 // Reset the timer so the next pick-up starts full.
                 m_CurrentTimeUseMagnet = TIME_MAGNET;
-                IsUseMaget = false;
+                IsUseMagnet = false;
             }
         }
     }
@@ -776,38 +776,38 @@ public class PlayerController : MonoBehaviour
         PlayerMovement();
     }
 
-    private EventTrigger m_Eventrigger;
+    private EventTrigger m_EventTrigger;
 
     private EventTrigger.Entry m_EntryPointerDown;
     private EventTrigger.Entry m_EntryPointerUp;
 
     private void InitCallBackPointer()
     {
-        m_Eventrigger = InGameManager.Instance.PanelGameHud.GetComponent<EventTrigger>();
+        m_EventTrigger = InGameManager.Instance.PanelGameHud.GetComponent<EventTrigger>();
 
         // The HUD panel receives the touches. An EventTrigger is added to it if it has none.
-        if (m_Eventrigger == null)
+        if (m_EventTrigger == null)
         {
             InGameManager.Instance.PanelGameHud.gameObject.AddComponent<EventTrigger>();
-            m_Eventrigger = InGameManager.Instance.PanelGameHud.GetComponent<EventTrigger>();
+            m_EventTrigger = InGameManager.Instance.PanelGameHud.GetComponent<EventTrigger>();
         }
 
         m_EntryPointerDown = new EventTrigger.Entry();
         m_EntryPointerDown.eventID = EventTriggerType.PointerDown;
         m_EntryPointerDown.callback.AddListener(OnPointerDown);
-        m_Eventrigger.triggers.Add(m_EntryPointerDown);
+        m_EventTrigger.triggers.Add(m_EntryPointerDown);
 
         m_EntryPointerUp = new EventTrigger.Entry();
         m_EntryPointerUp.eventID = EventTriggerType.PointerUp;
         m_EntryPointerUp.callback.AddListener(OnPointerUp);
-        m_Eventrigger.triggers.Add(m_EntryPointerUp);
+        m_EventTrigger.triggers.Add(m_EntryPointerUp);
     }
 
     private void DestroyCallBackPointer()
     {
         // Remove only this car's entries, because the HUD panel and its trigger outlive the car.
-        m_Eventrigger.triggers.Remove(m_EntryPointerDown);
-        m_Eventrigger.triggers.Remove(m_EntryPointerUp);
+        m_EventTrigger.triggers.Remove(m_EntryPointerDown);
+        m_EventTrigger.triggers.Remove(m_EntryPointerUp);
     }
 
     public void OnPointerDown(BaseEventData baseEvent)
@@ -945,17 +945,17 @@ public class PlayerController : MonoBehaviour
 
         center = new Vector2(m_Transform.position.x, m_Transform.position.y);
 
-        int Enemy_Layer_Mask = LayerMask.GetMask("Enemy");
+        int enemyLayerMask = LayerMask.GetMask("Enemy");
 
         // This kills every collider on the Enemy layer within 7 units of the car.
-        Collider2D[] enemy_collider_2D = Physics2D.OverlapCircleAll(center, radius, Enemy_Layer_Mask);
+        Collider2D[] enemyColliders = Physics2D.OverlapCircleAll(center, radius, enemyLayerMask);
 
-        foreach (Collider2D enemy in enemy_collider_2D)
+        foreach (Collider2D enemy in enemyColliders)
         {
-            Enemy sc_script = enemy.gameObject.GetComponent<Enemy>();
-            if (sc_script != null)
+            Enemy enemyScript = enemy.gameObject.GetComponent<Enemy>();
+            if (enemyScript != null)
             {
-                sc_script.Die();
+                enemyScript.Die();
             }
         }
 

@@ -21,15 +21,15 @@ public class PowerUpBoost : MonoBehaviour
         bool isEnemy = collider.gameObject.layer == GameConfig.ENEMY_LAYER; //enemy xe tang
 
         // The masks hold one bit per layer, so the collider's layer is tested as a bit.
-        bool typeRocket1 = ((int) layerRocket & (1 << collider.gameObject.layer)) != 0;
+        bool isRocket = ((int) layerRocket & (1 << collider.gameObject.layer)) != 0;
 
-        bool typeRocket2 = ((int) layerRoadObstacle & (1 << collider.gameObject.layer)) != 0;
+        bool isRoadObstacle = ((int) layerRoadObstacle & (1 << collider.gameObject.layer)) != 0;
 
-        bool typeRocket3 = ((int)LayerChopper & (1 << collider.gameObject.layer)) != 0;
+        bool isChopper = ((int)LayerChopper & (1 << collider.gameObject.layer)) != 0;
 
         // Colliders on these layers die only if they carry an Enemy component; any other collider
         // is ignored.
-        if (isEnemy || typeRocket1 || typeRocket2 || typeRocket3) {
+        if (isEnemy || isRocket || isRoadObstacle || isChopper) {
                
             Enemy enemy = collider.gameObject.GetComponent<Enemy> (); //get script
             if (enemy != null) {

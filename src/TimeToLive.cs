@@ -36,7 +36,7 @@ public class TimeToLive : MonoBehaviour
         Speed = GameConfig.SPEED_EXPLOSION_BOOST;
     }
 
-    public void DecreaseEnemiesSpeed()
+    public void DecreaseSpeed()
     {
         Speed = GameConfig.SPEED_EXPLOSION_DEFAULT;
     }

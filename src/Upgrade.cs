@@ -81,23 +81,23 @@ public class Upgrade : MonoBehaviour
             SideWeaponMapToCar.transform.GetChild(i).gameObject.SetActive(false);
         }
 
-        int Level1 = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] - 1;
-        int Level3 = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] - 1;
-        int Level2 = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] - 1;
+        int mainLevel = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main] - 1;
+        int sideLevel = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Side] - 1;
+        int armorLevel = BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Armor] - 1;
 
-        if(Level1 > 1)
+        if(mainLevel > 1)
         {
-            MainWeaponMapToCar.transform.GetChild((Level1 / 2) - 1).gameObject.SetActive(true);
+            MainWeaponMapToCar.transform.GetChild((mainLevel / 2) - 1).gameObject.SetActive(true);
         }
 
-        if(Level3 > 1)
+        if(sideLevel > 1)
         {
-            SideWeaponMapToCar.transform.GetChild((Level3 / 2) - 1).gameObject.SetActive(true);
+            SideWeaponMapToCar.transform.GetChild((sideLevel / 2) - 1).gameObject.SetActive(true);
         }
 
-        if(Level2 > 1)
+        if(armorLevel > 1)
         {
-            ArmorMapToCar.transform.GetChild((Level2 / 2) - 1).gameObject.SetActive(true);
+            ArmorMapToCar.transform.GetChild((armorLevel / 2) - 1).gameObject.SetActive(true);
         }
     }
 

@@ -100,8 +100,8 @@ public class GameSceneTests : GameTest
         Wait(0.1f);
         DataManager data = DataManager.Instance;
         float health = data.GetEnemyInfoValue("WeakCar", 1).Health;
-        int main = data.GetUpgradeInfoValue("MainWeapon", 1).Damge;
-        int side = data.GetUpgradeInfoValue("SideWeapon", 2).Damge;
+        int main = data.GetUpgradeInfoValue("MainWeapon", 1).Damage;
+        int side = data.GetUpgradeInfoValue("SideWeapon", 2).Damage;
         Enemy enemy = SpawnEnemy("WeakCar", new Vector3(0, 2, 0));
         HealthBar bar = enemy.GetComponentInChildren<HealthBar>();
         GameObject bullet = PoolManager.Instance.GetFreeObject("BulletMain", new Vector3(0, 1.5f, 0), false);
@@ -166,7 +166,7 @@ public class GameSceneTests : GameTest
         Spawn("PickUpMagnet", at);
         Spawn("PickUpScoreX3", at);
         Wait(0.1f);
-        Assert.True(Car.IsUseMaget);
+        Assert.True(Car.IsUseMagnet);
         Assert.Equal(3, Car.MulFactor);
 
         Car.DamageHurt(50);
@@ -284,14 +284,14 @@ public class GameSceneTests : GameTest
         Assert.True(PoolManager.Instance.GetCount("TankBullet") > 0);
 
         long kills = Player.killScore;
-        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damge = 5000 };
+        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damage = 5000 };
         Boosted(4f);
         Assert.False(tank.gameObject.activeSelf);
         Assert.False(EnemyGenerator.Instance.IsBossVisible);
         Assert.True(Player.killScore >= kills + 500);
         Assert.True(PoolManager.Instance.GetCount("PickupCoin") + PoolManager.Instance.GetCount("PickupCoin10") >= 10);
 
-        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damge = 1 };
+        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damage = 1 };
         Wait(3f);
         Boosted(15f);
         BossPlane plane = Engine.FindActive("Plane").Single().GetComponent<BossPlane>();
@@ -300,7 +300,7 @@ public class GameSceneTests : GameTest
         Assert.True(PoolManager.Instance.GetCount("RocketPlane") > 0);
 
         kills = Player.killScore;
-        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damge = 9000 };
+        Player.upgradeWeaponsInfo[WeaponEnum.Main] = new UpgradeInfo { Damage = 9000 };
         Boosted(5f);
         Assert.False(plane.transform.parent.gameObject.activeSelf);
         Assert.True(Player.killScore >= kills + 1000);

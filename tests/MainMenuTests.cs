@@ -18,8 +18,8 @@ public class MainMenuTests : GameTest
     [Fact]
     public void LaunchLoadsTablesPlaysMusicSignsInAndShowsTheTutorialOnce()
     {
-        Assert.Equal(10, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damge);
-        Assert.Equal(100, Player.upgradeWeaponsInfo[WeaponEnum.Armor].Damge);
+        Assert.Equal(10, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damage);
+        Assert.Equal(100, Player.upgradeWeaponsInfo[WeaponEnum.Armor].Damage);
         Assert.Contains("MainMenu", AudioSource.Played);
         Assert.True(Social.localUser.authenticated);
         Assert.True(Shown("UIMainMenu/Tutorial"));
@@ -75,7 +75,7 @@ public class MainMenuTests : GameTest
         Restart();
         Assert.Equal(2, Player.levelWeapons[WeaponEnum.Main]);
         Assert.Equal(700, (int)Player.coin);
-        Assert.Equal(14, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damge);
+        Assert.Equal(14, Player.upgradeWeaponsInfo[WeaponEnum.Main].Damage);
     }
 
     [Fact]

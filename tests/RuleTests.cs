@@ -15,7 +15,7 @@ public class RuleTests : GameTest
         Assert.Null(data.GetUpgradeInfoValue("MainWeapon", 0));
         Assert.Null(data.GetUpgradeInfoValue("MainWeapon", 11));
         Assert.Null(data.GetUpgradeInfoValue("Turret", 1));
-        Assert.Equal(65, data.GetUpgradeInfoValue("MainWeapon", 10).Damge);
+        Assert.Equal(65, data.GetUpgradeInfoValue("MainWeapon", 10).Damage);
         Assert.Null(data.GetObjectUpgradeItem("Boost", 0));
         Assert.Equal("Boost\nSeconds of unstoppable speed.", data.GetObjectUpgradeItem("Boost", 1).Description);
         Assert.Null(data.GetEnemyInfoValue("Dualie", 1));
