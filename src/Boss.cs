@@ -132,7 +132,7 @@ public class Boss : MonoBehaviour {
         {
             float posX = UnityEngine.Random.Range(-2f, 2f);
             float posY = UnityEngine.Random.Range(1f, 3f);
-            bool isCoinX10 = UnityEngine.Random.Range(0, 2) == 0 ? false : true;
+            bool isCoinX10 = UnityEngine.Random.Range(0, 2) != 0;
             if (isCoinX10)
                 Singleton<PoolManager>.Instance.GetFreeObject("PickupCoin10", new Vector3(posX, posY, 0));
             else
@@ -204,9 +204,8 @@ public class Boss : MonoBehaviour {
     private void Explosion_Object()
     {
         Singleton<SoundManager>.Instance.PlayOnShoot(SoundType.EnemyDie);
-        Vector3 po;
-        po = new Vector3(transform.position.x + UnityEngine.Random.Range(-1f, 1f), transform.position.y + UnityEngine.Random.Range(-1f, 1f));
-        Singleton<PoolManager>.Instance.GetFreeObject("CarExplosion", po);
+        Vector3 position = new Vector3(transform.position.x + UnityEngine.Random.Range(-1f, 1f), transform.position.y + UnityEngine.Random.Range(-1f, 1f));
+        Singleton<PoolManager>.Instance.GetFreeObject("CarExplosion", position);
     }
     void OnDisable()
     {

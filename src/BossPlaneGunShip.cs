@@ -49,12 +49,6 @@ public class BossPlaneGunShip : MonoBehaviour
         GameObject projectile = Singleton<PoolManager>.Instance.GetFreeObject("PlaneBullet", ShootPosition.position);
         TankBullet bulletScript = projectile.GetComponent<TankBullet>();
         bulletScript.Speed = 8;
-        // tempLevel is capped at 5 but not used afterwards.
-        int tempLevel = EnemyGenerator.Instance.m_CurrBossLevel;
-        if(tempLevel >= 5)
-        {
-            tempLevel = 5;
-        }
         bulletScript.Shoot(realDirection, direction.normalized);
     }
     private void ShootRocketRight()

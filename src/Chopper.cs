@@ -33,7 +33,7 @@ public class Chopper : MonoBehaviour
     {
         // The loop sound is skipped when no SoundManager exists yet, for example while the scene
         // is loading.
-        if ((SoundManager.Instance == null) == true)
+        if (SoundManager.Instance == null)
         {
             Debug.Log("null");
             return;
@@ -43,7 +43,7 @@ public class Chopper : MonoBehaviour
 
     void OnDisable()
     {
-        if ((SoundManager.Instance == null) == true)
+        if (SoundManager.Instance == null)
         {
             return;
         }
@@ -152,7 +152,7 @@ public class Chopper : MonoBehaviour
         }
 
         // m_Health must be set by Init first. With zero it divides by zero and the bar gets NaN.
-        float percent = (float)m_CurrentHealth / (float)m_Health;
+        float percent = (float)m_CurrentHealth / m_Health;
         HealthBar_Script.SetCurrentPercent(percent);
 
         if (m_CurrentHealth <= 0)

@@ -79,7 +79,7 @@ public class ColorShop : MonoBehaviour
             // Colours without a button sprite get no shop entry.
             if (spr == null)
                 continue;
-            GameObject objButton = GameObject.Instantiate(BattleManager.Instance.resources.itemBuyReference) as GameObject;
+            GameObject objButton = GameObject.Instantiate(BattleManager.Instance.resources.itemBuyReference);
             objButton.transform.parent = parentContentCar.transform;
             objButton.transform.localScale = Vector3.one;
             ItemBuy itembuy = objButton.GetComponent<ItemBuy>();

@@ -150,8 +150,7 @@ public class DataManager : Singleton<DataManager> {
 
     void PrintResult()
     {
-        List<UpgradeItemInfo> lstUpgr = new List<UpgradeItemInfo>();
-        lstUpgr = m_DicUpgradeItemInfo["Mulfactor"];
+        List<UpgradeItemInfo> lstUpgr = m_DicUpgradeItemInfo["Mulfactor"];
         foreach (UpgradeItemInfo info in lstUpgr)
         {
             Debug.Log(info.Level + " - " + info.Price);

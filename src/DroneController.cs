@@ -35,7 +35,7 @@ public class DroneController : MonoBehaviour
         if (transform.position == Player_Pos_Left.transform.position)
             return;
 
-        if (m_IsAtLimit == false)
+        if (!m_IsAtLimit)
         {
             Vector3 pos = transform.position;
             if(pos.x <= m_Position_Limit_Left.x)
@@ -54,7 +54,7 @@ public class DroneController : MonoBehaviour
             }
         }
 
-        if (m_IsAtLimit == true)
+        if (m_IsAtLimit)
             return;
 
         // Moves at 10 world units per second toward the slot.

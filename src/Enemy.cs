@@ -88,7 +88,7 @@ public class Enemy : MonoBehaviour
         if (Type == EnemyType.Dualie)
             Speed -= 1f;
 
-        if(((PlayerController.Instance != null) == true) && PlayerController.Instance.IsImmortalMode() == true)
+        if (PlayerController.Instance != null && PlayerController.Instance.IsImmortalMode())
         {
             // In immortal mode the enemy rushes down at 20 units per second.
             Speed = GameConfig.ENEMY_BOOST_SPEED;
@@ -114,7 +114,7 @@ public class Enemy : MonoBehaviour
         Speed = speed;
         // The last speed set is kept, so DecreaseSpeed can go back to it after IncreaseSpeed.
         m_SpeedBefore = Speed;
-        m_Rigidbody2D.velocity = (Vector2.down) * Speed;
+        m_Rigidbody2D.velocity = Vector2.down * Speed;
     }
 
     void ResetSpeed()
@@ -127,7 +127,7 @@ public class Enemy : MonoBehaviour
     {
         // The velocity is set without SetSpeed, so m_SpeedBefore keeps the speed to go back to.
         Speed = GameConfig.ENEMY_BOOST_SPEED;
-        m_Rigidbody2D.velocity = (Vector2.down) * Speed;
+        m_Rigidbody2D.velocity = Vector2.down * Speed;
     }
 
     public void DecreaseSpeed()
@@ -182,7 +182,7 @@ public class Enemy : MonoBehaviour
         }
 
         // m_Health must be positive. With zero health this is NaN, or infinity.
-        float percent = (float)m_CurrentHealth / (float)m_Health;
+        float percent = (float)m_CurrentHealth / m_Health;
         m_HealthBar.SetCurrentPercent(percent);
 
         if (m_CurrentHealth <= 0)
@@ -381,7 +381,7 @@ public class Enemy : MonoBehaviour
     private void CheckPos()
     {
         // Immortal mode's own speed is left alone while it is active.
-        if ((PlayerController.Instance.IsImmortalMode()) == true)
+        if (PlayerController.Instance.IsImmortalMode())
         {
             return;
         }

@@ -50,7 +50,7 @@ public class GamePause : MonoBehaviour
         if (ToggleMusic != null)
         {
             // The toggle shows on for any volume above zero, not only at full volume.
-            ToggleMusic.isOn = SliderMusic.value > 0 ? true : false;
+            ToggleMusic.isOn = SliderMusic.value > 0;
             float valueMusicIn = BattleManager.Instance.GetValueMusic();
             CheckSpriteToggleMusic(valueMusicIn);
         }
@@ -60,7 +60,7 @@ public class GamePause : MonoBehaviour
     {
         if (ToggleSound != null)
         {
-            ToggleSound.isOn = SliderSound.value > 0 ? true : false;
+            ToggleSound.isOn = SliderSound.value > 0;
             // The check sprite follows the stored volume rather than the slider, so the two must
             // agree for the icon to match.
             float valueSoundIn = BattleManager.Instance.GetValueSound();
@@ -132,7 +132,7 @@ public class GamePause : MonoBehaviour
         if (ToggleMusic != null && SliderMusic != null)
         {
             // The toggle only sets full or zero volume; any partial slider level is lost.
-            float value = ToggleMusic.isOn == true ? 1f : 0f;
+            float value = ToggleMusic.isOn ? 1f : 0f;
             SliderMusic.value = value;
             SoundManager.Instance.SetMusicVolume(SliderMusic.value);
             // The value is passed to both the audio output and the stored setting so they stay in
@@ -147,7 +147,7 @@ public class GamePause : MonoBehaviour
             return;
         if (ToggleSound != null && SliderSound != null)
         {
-            float value = ToggleSound.isOn == true ? 1f : 0f;
+            float value = ToggleSound.isOn ? 1f : 0f;
             SliderSound.value = value;
             SoundManager.Instance.SetSoundVolume(SliderSound.value);
             BattleManager.Instance.SetValueSound(SliderSound.value, true);

@@ -253,23 +253,22 @@ public class LeaderBoard : MonoBehaviour
 
     void LoadScoreCenterPlayer(ILeaderboard myLeaderboard)
     {
-        ILeaderboard m_LB_UserCenter = null;
-        m_LB_UserCenter = Social.CreateLeaderboard();
-        m_LB_UserCenter.id = Plugin.GameServiceController.instance.gameCenter.leaderboardID;
+        ILeaderboard userCenterBoard = Social.CreateLeaderboard();
+        userCenterBoard.id = Plugin.GameServiceController.instance.gameCenter.leaderboardID;
         int minUserScore = (myLeaderboard.localUserScore.rank - 5);
         if (minUserScore < 1)
         {
             minUserScore = 1;
         }
-        m_LB_UserCenter.range = new UnityEngine.SocialPlatforms.Range(minUserScore, m_kMaxRankUser);
+        userCenterBoard.range = new UnityEngine.SocialPlatforms.Range(minUserScore, m_kMaxRankUser);
         Debug.Log("minUserScore= " + minUserScore);
 
-        m_LB_UserCenter.LoadScores((bool userCenter) =>
+        userCenterBoard.LoadScores((bool userCenter) =>
         {
             if (userCenter)
             {
-                Debug.Log("m_LB_UserCenter.range " + m_LB_UserCenter.range.from + " " + m_LB_UserCenter.range.count);
-                IScore[] lstUserCenter = m_LB_UserCenter.scores;
+                Debug.Log("userCenterBoard.range " + userCenterBoard.range.from + " " + userCenterBoard.range.count);
+                IScore[] lstUserCenter = userCenterBoard.scores;
                 List<string> lstUserId = GetUserIds(lstUserCenter);
 
                 Social.LoadUsers(lstUserId.ToArray(),

@@ -54,11 +54,11 @@ public class Obstacle : MonoBehaviour
             Speed = speed + BattleManager.Instance.SpeedRocketPlus;
         }
 
-            // SpeedTemp remembers the boosted speed so DecreaseSpeed can restore it.
-            SpeedTemp = Speed;
-            // Only the velocity moves the body; later Speed changes do not alter motion until this
-            // runs again.
-            m_Rigidbody2D.velocity = (Vector2.down * Speed);
+        // SpeedTemp remembers the boosted speed so DecreaseSpeed can restore it.
+        SpeedTemp = Speed;
+        // Only the velocity moves the body; later Speed changes do not alter motion until this
+        // runs again.
+        m_Rigidbody2D.velocity = Vector2.down * Speed;
         
        
     }

@@ -43,9 +43,7 @@ public class PickUp : MonoBehaviour {
         if (distance > 2.5f) {
             return;
         }
-        var check = PlayerController.Instance.IsUseMagnet;
-        //kich hoat magnet
-        if (check) {
+        if (PlayerController.Instance.IsUseMagnet) {
             // Only coins are pulled in. Lerp with 10 × deltaTime covers a fraction of the
             // remaining gap each frame, so the coin slows as it nears the player.
             if (Type == PickUpType.Coin || Type == PickUpType.Coin10) {

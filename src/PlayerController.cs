@@ -264,7 +264,7 @@ public class PlayerController : MonoBehaviour
 
         DisplayUpgradeGraphic();
 
-        // Refesh Car Player Color.
+        // Refresh the car colour.
         if(BattleManager.Instance.CurrentCarColor != CarColorEnum.None)
 		{
             carBody.sprite = BattleManager.Instance.resources.GetCarUIByType(BattleManager.Instance.CurrentCarColor);
@@ -362,7 +362,7 @@ public class PlayerController : MonoBehaviour
 
         m_CurrentHealth -= value;
         // Health may go below zero here. Update sees the value <= 0 and calls Die.
-        m_CurrentPercentHealth = (float)(m_CurrentHealth / m_Health);
+        m_CurrentPercentHealth = m_CurrentHealth / m_Health;
 
         PlayerHurt.SetActive(true);
 
@@ -383,7 +383,7 @@ public class PlayerController : MonoBehaviour
     {
         // Stops the repeated calls from Update and from CheckCrazyAction after the first death,
         // also when a hit took health to exactly 0.
-        if (m_IsDie) // prevent some custom cases
+        if (m_IsDie)
         {
             return;
         }
@@ -451,9 +451,6 @@ public class PlayerController : MonoBehaviour
 
         obj.GetComponentInChildren<MeshRenderer>().sortingLayerName = "UI";
 
-        // This value is read but never used.
-        int coin = (int)BattleManager.Instance.playerInfo.coin;
-
         switch (type)
         {
             case PickUpType.Coin:
@@ -516,7 +513,7 @@ public class PlayerController : MonoBehaviour
                 {
                     m_CurrentHealth = m_Health;
                 }
-                m_CurrentPercentHealth = (float)m_CurrentHealth / m_Health;
+                m_CurrentPercentHealth = m_CurrentHealth / m_Health;
                 obj.GetComponentInChildren<TextMesh>().text = "+" + m_Hp_Plus + "HP";
 
                 obj.GetComponentInChildren<TextMesh>().color = Color.green;
@@ -827,7 +824,7 @@ public class PlayerController : MonoBehaviour
     private Vector3 m_LastPosition = new Vector3(0f, 0f, 0f);
     private void CheckCrazyAction()
     {
-        Vector3 currentPosition = (Vector3)m_Transform.position;
+        Vector3 currentPosition = m_Transform.position;
 
         Collider2D[] colliders = new Collider2D[1];
 
@@ -842,7 +839,7 @@ public class PlayerController : MonoBehaviour
             Die();
         }
 
-        m_LastPosition = (Vector3)m_Transform.position;
+        m_LastPosition = m_Transform.position;
     }
 
     public Vector3 GetPosition()
@@ -863,7 +860,7 @@ public class PlayerController : MonoBehaviour
             OnPointerUp(null);
         }
 
-        if (m_IsPointerDown == true)
+        if (m_IsPointerDown)
         {
             // After a hit from an enemy, the car is pushed down at 5 units per second, ten times
             // the normal 0.5, until it reaches the bottom limit.
@@ -940,10 +937,9 @@ public class PlayerController : MonoBehaviour
 
     public void DestroyNeighbor()
     {
-        Vector2 center;
         float radius = 7.0f;
 
-        center = new Vector2(m_Transform.position.x, m_Transform.position.y);
+        Vector2 center = new Vector2(m_Transform.position.x, m_Transform.position.y);
 
         int enemyLayerMask = LayerMask.GetMask("Enemy");
 

@@ -76,7 +76,7 @@ public class RoadShop : MonoBehaviour
         int roadOption = System.Enum.GetNames(typeof(RoadEnum)).Length;
         for(int i = 0; i < roadOption; i++)
         {
-            GameObject go = (GameObject)GameObject.Instantiate(BattleManager.Instance.resources.itemBuyReference);
+            GameObject go = GameObject.Instantiate(BattleManager.Instance.resources.itemBuyReference);
             // Setting parent this way keeps the world position, so the scale is reset to one
             // afterwards.
             go.transform.parent = parentContentRoad.transform;

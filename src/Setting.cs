@@ -54,14 +54,14 @@ public class Setting : MonoBehaviour {
     {
         float valueMusic = BattleManager.Instance.GetValueMusic();
         // Any volume above 0 counts as on; only exactly 0 shows the off icon.
-        ToggleMusic.isOn = valueMusic > 0 ? true : false;
+        ToggleMusic.isOn = valueMusic > 0;
         CheckSpriteToggleMusic(valueMusic);
     }
 
     void UpdateToggleSound()
     {
         float valueSound = BattleManager.Instance.GetValueSound();
-        ToggleSound.isOn = valueSound > 0 ? true : false;
+        ToggleSound.isOn = valueSound > 0;
         CheckSpriteToggleSound(valueSound);
     }
 

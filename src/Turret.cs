@@ -19,7 +19,7 @@ public class Turret : MonoBehaviour
 
     public void Init()
     {
-        if (IsShadow == false)
+        if (!IsShadow)
         {
             // Turning the Animator off and on again restarts its state when a pooled turret is
             // reused.
@@ -42,7 +42,7 @@ public class Turret : MonoBehaviour
 
     private void Look()
     {
-        if (IsStopRotate == true)
+        if (IsStopRotate)
             return;
 
         // m_Lerp grows toward 1 and is capped there. Because both Slerp ends are the same
@@ -68,7 +68,7 @@ public class Turret : MonoBehaviour
 
     private void Fire()
     {
-        if (IsStopRotate == true)
+        if (IsStopRotate)
             return;
 
         PlaySoundFXFire();

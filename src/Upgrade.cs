@@ -240,7 +240,7 @@ public class Upgrade : MonoBehaviour
             }
         }
 
-        Price.text = price.ToString();
+        Price.text = price;
 
         if (BuyButton != null)
         {
@@ -266,7 +266,6 @@ public class Upgrade : MonoBehaviour
             // The level is raised and saved before the coins are deducted and saved. Both are
             // persisted on every successful buy.
             BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main]++;
-            Profile.Instance.Save("MainWeapon", BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main]);
             Profile.Instance.Save("MainWeapon", BattleManager.Instance.playerInfo.levelWeapons[WeaponEnum.Main]);
             BattleManager.Instance.playerInfo.coin -= m_NextMainWeaponInfo.UpgradeCoin;
             Profile.Instance.SaveCoin((int)BattleManager.Instance.playerInfo.coin);
