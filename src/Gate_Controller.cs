@@ -8,8 +8,7 @@ public class Gate_Controller : MonoBehaviour
 
     private void OnEnable()
     {
-        Sprite Gatesprite = BattleManager.Instance.resources.GetGateByType(BattleManager.Instance.CurrentRoadColor);
-        Gate_Spr.sprite = Gatesprite;
+        Gate_Spr.sprite = BattleManager.Instance.resources.GetGateByType(BattleManager.Instance.CurrentRoadColor);
         m_Speed = 10f;
         // The gate lives for 2.5 s on every reuse. At a speed multiplier of 1 it travels 25 units
         // in that time.
