@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The game scene's jobs, played from the main menu's play button with a held pointer.
+/// What a player does in the game scene, played from the main menu's play button with a held pointer.
 /// </summary>
 public class GameSceneTests : GameTest
 {

@@ -54,7 +54,7 @@ public abstract class GameTest : IDisposable
 
     protected static PlayerController Car { get { return PlayerController.Instance; } }
 
-    /// <summary>Keeps the car alive through hits, for the jobs that need a long run.</summary>
+    /// <summary>Keeps the car alive through hits, for the tests that need a long run.</summary>
     protected static void Armor()
     {
         Car.m_Health = Car.m_CurrentHealth = 100000;

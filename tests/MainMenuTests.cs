@@ -8,7 +8,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// The main menu's jobs, each driven from its button as a player reaches it.
+/// What a player does in the main menu, each driven from its button as a player reaches it.
 /// </summary>
 public class MainMenuTests : GameTest
 {

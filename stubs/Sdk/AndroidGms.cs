@@ -1,5 +1,5 @@
 // Stand-in for types of the Android game services bindings that the SDK fragments in src name.
-// No job calls them; they only have to exist.
+// Nothing in the game calls them; they only have to exist.
 namespace Com.Google.Android.Gms.Common.Api
 {
     public class Status { }
