@@ -30,8 +30,8 @@ public class Gun : MonoBehaviour
     
     void RotateTargetPlayer()
     {
-        GameObject target_Player = PlayerController.Instance.gameObject;
-        Vector3 direction = target_Player.transform.position - transform.position;
+        GameObject player = PlayerController.Instance.gameObject;
+        Vector3 direction = player.transform.position - transform.position;
         Quaternion rotation = Quaternion.LookRotation(direction, -Vector3.forward);
         // Zeroing x and y leaves only the z and w parts, so the turret turns only about the screen
         // axis.

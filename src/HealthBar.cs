@@ -17,7 +17,7 @@ public class HealthBar : MonoBehaviour {
     }
     public void SetCurrentPercent(float currentPercent) {
         m_CurrentPercent = currentPercent;
-        float NewX = m_CurrentPercent * 1.0f;
+        float NewX = m_CurrentPercent;
         // A NaN ratio, such as 0/0 from the caller, is treated as an empty bar.
         if (float.IsNaN(NewX)) {
             NewX = 0;

@@ -20,9 +20,8 @@ public class ItemLeaderBoard : MonoBehaviour
             if (info.image != null)
             {
                 Rect rect = new Rect(0, 0, info.image.width, info.image.height);
-                Sprite sprite = new Sprite();
                 // Pivot at the centre of the full texture.
-                sprite = Sprite.Create(info.image, rect, new Vector2(0.5f, 0.5f));
+                Sprite sprite = Sprite.Create(info.image, rect, new Vector2(0.5f, 0.5f));
                 imgIconUser.sprite = sprite;
             }
 
@@ -37,7 +36,6 @@ public class ItemLeaderBoard : MonoBehaviour
             if (info.name == Plugin.GameServiceController.instance.NameUserLocal)
             {
                 Color color;
-                color = new Color();
                 ColorUtility.TryParseHtmlString(GameConfig.MyColor, out color);
                 Bg.color = color;
                 Debug.Log("local user login google play services");
