@@ -27,7 +27,7 @@ public class BattleManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Level up tới thởi gian nâng cấp tiếp.
+    /// Speed steps taken so far in this run.
     /// </summary>
     public int CountSpeedLevel
     {

@@ -78,7 +78,7 @@ public class EnemyGenerator : MonoBehaviour
     /// </summary>
     private void InitPoolEnvironment()
     {
-        // so huong doi tuong va so luong mang may defaul
+        // default number of road obstacles in the pool
         const int total_number_envi = 5;
         string envi_name = BattleManager.Instance.resources.GetRoadObstacleByType(BattleManager.Instance.CurrentRoadColor).name;
         int current_count = PoolManager.Instance.GetCount(envi_name);
@@ -229,7 +229,7 @@ public class EnemyGenerator : MonoBehaviour
     #region spawn_plane
     void SpawnPlane()
     {
-        // dat thoi gian spawn trong play mode
+        // schedule the next spawn during play
         Invoke("SpawnPlane", UnityEngine.Random.Range(15, 30));
         // Half the time a single bomb drops straight at the player's position instead of a plane
         // run.
@@ -241,7 +241,7 @@ public class EnemyGenerator : MonoBehaviour
         int StyleSpawn = Random.Range(1, 4);
 
         mSoundManager_Instance.PlayOnShoot(SoundType.Plane);
-        // vi tri top-center
+        // top-centre position
         Vector3 Pos_Plane = SpawnPos[2].transform.position;
         PoolManager.Instance.GetFreeObject("PlaneShadow", Pos_Plane, true);
 
@@ -675,7 +675,7 @@ public class EnemyGenerator : MonoBehaviour
             }
 
             NameEnemies = SpawnEnemiesDangerous(NameEnemies);
-            // get xe phan loai
+            // get a car of that type
             GameObject enemy = PoolManager.Instance.GetFreeObject(NameEnemies, posXYZ, true);
             enemy.GetComponent<Enemy>().Init(GetEnemyLevel());
             m_Enemies.Add(enemy);
@@ -763,13 +763,13 @@ public class EnemyGenerator : MonoBehaviour
         }
         m_InBoostSpeed = true;
 
-        // quai
+        // enemies
         foreach (GameObject enemy in m_Enemies)
         {
             enemy.GetComponent<Enemy>().IncreaseSpeed();
         }
 
-        // vu no
+        // explosions
         foreach (GameObject explosion in m_Explosion)
         {
             explosion.GetComponent<TimeToLive>().IncreaseSpeed();
@@ -782,13 +782,13 @@ public class EnemyGenerator : MonoBehaviour
     {
         m_InBoostSpeed = false;
 
-        // quai 
+        // enemies
         foreach (GameObject enemy in m_Enemies)
         {
             enemy.GetComponent<Enemy>().DecreaseSpeed();
         }
 
-        // vu no 
+        // explosions
         foreach (GameObject explosion in m_Explosion)
         {
             explosion.GetComponent<TimeToLive>().DecreaseSpeed();

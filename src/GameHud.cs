@@ -9,7 +9,7 @@ public class GameHud : MonoBehaviour
     public Text TxtPlayerScore;
     public Text TxtPlayerCoin;
     public GameObject NeedleVelocity;
-    public GameObject ObjNotifi;//panel bao thiep window
+    public GameObject ObjNotifi;//notification panel
     /// <summary>
     /// Static so the static needle setters can reach it without an instance; it is reassigned by
     /// whichever GameHud ran Start last.
@@ -34,7 +34,7 @@ public class GameHud : MonoBehaviour
     }
 
     /// <summary>
-    /// Hàm thao tác needle tốc độ về trạng thái bình thường
+    /// Switches the speed needle back to its normal state.
     /// </summary>
     public static void SetNeedleNormalVelocity()
     {
@@ -53,7 +53,7 @@ public class GameHud : MonoBehaviour
 
 
     /// <summary>
-    /// Hàm thao tác needle tốc độ về trạng thái fast
+    /// Switches the speed needle to its fast state.
     /// </summary>
     public static void SetNeedleFastVelocity()
     {
@@ -67,7 +67,7 @@ public class GameHud : MonoBehaviour
     }
 
     /// <summary>
-    /// Update ui sao,coin,máu
+    /// Updates the score and coin texts.
     /// </summary>
     public void UpdateUI()
     {
@@ -86,7 +86,7 @@ public class GameHud : MonoBehaviour
     }
 
     /// <summary>
-    /// hàm update UI khi player trừ máu
+    /// Updates the health bar when the player loses health.
     /// </summary>
     public void UpdateHealthUI()
     {
@@ -133,7 +133,7 @@ public class GameHud : MonoBehaviour
     }
 
     /// <summary>
-    /// Bật animation distance khi player lái xe ở tốc độ trên 100km/h
+    /// Turns on the distance animation while the player drives above 100 km/h.
     /// </summary>
     public void PlayAnimationDistance()
     {
@@ -143,7 +143,7 @@ public class GameHud : MonoBehaviour
     }
 
     /// <summary>
-    /// Tắt animation distance khi player lái xe dưới 100km/h
+    /// Turns off the distance animation when the player drives below 100 km/h.
     /// </summary>
     public void StopAnimationDistance()
     {

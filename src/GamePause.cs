@@ -69,7 +69,7 @@ public class GamePause : MonoBehaviour
     }
 
     /// <summary>
-    /// Hàm sự lí sự kiện người chơi click vào button Resume
+    /// Handles the player's click on the Resume button.
     /// </summary>
     public void BtnResume()
     {
@@ -79,7 +79,7 @@ public class GamePause : MonoBehaviour
     }
 
     /// <summary>
-    /// hàm reset game => chơi lại
+    /// Resets the game to play again.
     /// </summary>
     public void BtnRestart()
     {

@@ -82,7 +82,7 @@ public class InGameManager : Singleton<InGameManager>
     }
 
     /// <summary>
-    /// Hàm check gameover vì func showgamepause fail
+    /// Game-over wait, used because ShowGamePause could not handle game over.
     /// </summary>
     public IEnumerator DelayGameOver()
     {

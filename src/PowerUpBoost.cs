@@ -11,14 +11,14 @@ public class PowerUpBoost : MonoBehaviour
     //end
 
     //Type
-    public LayerMask layerRocket; //layer ten lua
-    public LayerMask layerRoadObstacle; // layer tru chuong ngai
-    public LayerMask LayerChopper; //layer tru trc thang
+    public LayerMask layerRocket; //rocket layer
+    public LayerMask layerRoadObstacle; // road obstacle layer
+    public LayerMask LayerChopper; //chopper layer
 
     private void OnTriggerEnter2D (Collider2D collider) {
 
         //check trigger enemy
-        bool isEnemy = collider.gameObject.layer == GameConfig.ENEMY_LAYER; //enemy xe tang
+        bool isEnemy = collider.gameObject.layer == GameConfig.ENEMY_LAYER; //enemy cars
 
         // The masks hold one bit per layer, so the collider's layer is tested as a bit.
         bool isRocket = ((int) layerRocket & (1 << collider.gameObject.layer)) != 0;
